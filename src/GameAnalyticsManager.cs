@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Maps game events to design event ids of the form Category:Subcategory:Name for analytics.
 /// </summary>
-public class GameAnalyticsManager : MonoBehaviour {
+public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 
 	// Use this for initialization
 	void Awake () 

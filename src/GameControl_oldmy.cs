@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-public partial class GameControl : MonoBehaviour
+public partial class GameControl : Singleton<GameControl>
 {
 	public void CustomAndroidAction(Action action)
 	{

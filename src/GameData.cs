@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-public class GameData : MonoBehaviour {
+public class GameData : Singleton<GameData> {
 	public bool IsDataLoaded = false;
 	public bool IsGameLoaded = false;
 	public PlayerData playerData { get; private set; }

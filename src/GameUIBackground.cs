@@ -17,12 +17,12 @@ public class GameUIBackground : MonoBehaviour {
     /// Calls made during a fade are ignored, so alpha and callback apply only when no fade is
     /// running.
     /// </summary>
-    public void Show(float time, float alpha, System.Action callback = null) {
+    public void Show(float duration, float alpha, System.Action callback = null) {
         if (isAnimate)
             return;
         isAnimate = true;
 
-        duration = time;
+        this.duration = duration;
         animationCallback = callback;
 
         StopCoroutine("BackgroundFadeEffect");

@@ -83,7 +83,7 @@ public class NetworkAbility : MonoBehaviour
 			yield return ping;
 		}
 			// Completion alone counts as success. The round-trip time is not inspected.
-			actionCallback (true);
             isNetworkAvailable = true;
+			actionCallback (true);
 	}
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Runs one round: builds the chosen plane and world, picks the Normal or Endless level, and
 /// handles crash, revive, finish and restart together with recording and ads.
 /// </summary>
-public class NewGameManager : MonoBehaviour {
+public class NewGameManager : Singleton<NewGameManager> {
     public enum GameMode
     {
         Normal,
