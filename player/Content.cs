@@ -92,7 +92,7 @@ public static class Content
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<AudioSource>();
         go.AddComponent<Animator>();
-        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<Rigidbody2D>().angularDrag = 5;
         go.AddComponent<CircleCollider2D>().radius = 0.3f;
         PlaneControl plane = go.AddComponent<PlaneControl>();
         plane.runwayMask = 1 << RunwayLayer;
@@ -274,13 +274,14 @@ public static class Content
                 break;
             case 3:
                 GameObject portal = Scene.Obj("Portal", block.transform, new Vector3(6, 0, 0));
-                Circle(portal, 0.5f);
+                Box(portal, new Vector2(0.5f, 3));
                 Transform exit = Scene.Obj("PortalExit", block.transform, new Vector3(11, 0.5f, 0)).transform;
                 portal.AddComponent<ObstraclePortal>().destinationPortal = exit;
                 GameObject stalactite = Lethal(block, "Stalactite", new Vector3(13, 4.2f, 0), new Vector2(1, 1.5f));
                 ObstracleBlink blink = Scene.Obj("Blink", block.transform, Vector3.zero).AddComponent<ObstracleBlink>();
                 blink.gameobj = new GameObject[] { stalactite };
                 blink.speed = 1;
+                blink.isActiveFirst = true;
                 list.Add(portal);
                 break;
             case 4:
@@ -308,16 +309,15 @@ public static class Content
                 list.Add(Tag(block, new Vector3(10, 0, 0), "EscapeLasers"));
                 break;
             case 8:
+                // Passing the trigger fades the gate out of the way.
                 GameObject gate = Lethal(block, "Gate", new Vector3(12, 4, 0), new Vector2(1, 2));
                 gate.AddComponent<SpriteRenderer>();
-                ObstracleBlink gateBlink = gate.AddComponent<ObstracleBlink>();
-                gateBlink.isActiveLine = true;
-                gateBlink.speed = 2;
+                gate.AddComponent<ObstracleBlink>().gameobj = new GameObject[0];
                 GameObject trigger = Scene.Obj("Trigger", block.transform, new Vector3(6, 0, 0));
                 Box(trigger, new Vector2(0.5f, 10));
                 ObstracleTrigger send = trigger.AddComponent<ObstracleTrigger>();
                 send.target = gate;
-                send.key = "Fade";
+                send.key = "UnFade";
                 list.Add(gate);
                 break;
             case 11:

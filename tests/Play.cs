@@ -72,12 +72,13 @@ public sealed class Play : IDisposable
         Assert.True(condition(), "not reached in " + realSeconds + " s");
     }
 
-    // Flies as the game's own autopilot does, for the given seconds: climb while below the middle
-    // of the screen and not nose-up, else let go.
+    // Flies as the game's own autopilot does, for the given seconds or until the run ends or
+    // reaches the finish line: climb while below the middle of the screen and not nose-up, else
+    // let go.
     public void Fly(float seconds)
     {
         int frames = Mathf.RoundToInt(seconds / Device.FrameTime);
-        for (int i = 0; i < frames && !Game.IsGameOver; i++)
+        for (int i = 0; i < frames && !Game.IsGameOver && !Game.player.finishInvisible; i++)
         {
             Transform plane = Game.player.transform;
             float pitch = plane.eulerAngles.z;

@@ -47,6 +47,8 @@ namespace UnityEngine
         private float m_GravityScale;
         [SerializeField]
         private bool m_IsKinematic;
+        [SerializeField]
+        private float m_AngularDrag = 0.05f;
 
         public Vector2 velocity
         {
@@ -66,6 +68,13 @@ namespace UnityEngine
         {
             get { return m_GravityScale; }
             set { m_GravityScale = value; }
+        }
+
+        // Slows the spin each step, as the prefab's setting does in Unity.
+        public float angularDrag
+        {
+            get { return m_AngularDrag; }
+            set { m_AngularDrag = value; }
         }
 
         public float mass
@@ -108,6 +117,7 @@ namespace UnityEngine
             {
                 m_Velocity += (m_Force / mass + Physics2D.s_Gravity * m_GravityScale) * dt;
                 m_AngularVelocity += m_Torque * Mathf.Rad2Deg * dt;
+                m_AngularVelocity /= 1f + dt * m_AngularDrag;
             }
             m_Force = Vector2.zero;
             m_Torque = 0f;
