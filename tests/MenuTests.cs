@@ -157,6 +157,10 @@ public class MenuTests
             Play.Press("GameUIAlert.OnButtonPressed");
             Play.Press("GameUIGetCoins.OnButtonNoBuyRemoveAdsPressed");
             Assert.Contains("GameUIAlert: You already own this.", Play.Screen());
+            Play.Press("GameUIAlert.OnButtonPressed");
+            Play.Press("GameUIGetCoins.OnButtonAllWorldPressed");
+            Assert.All(play.Data.worldData.worldProperty, w => Assert.True(play.Data.ContainWorld(w.worldID)));
+            Assert.Contains("business IAP:AllWorlds USD 499", GarnoviaGameAnalytics.events);
         }
     }
 
