@@ -25,8 +25,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        private static bool s_TouchingLastFrame;
-        private static bool s_TouchDown;
 
         // Stand-in extra: a finger is held on the screen (mouse button 0).
         public static bool touching { get; set; }
@@ -52,26 +50,17 @@ namespace UnityEngine
             return button == 0 && touching;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && s_TouchDown;
-        }
-
         internal static void BeginFrame()
         {
             s_KeysDown.Clear();
             s_KeysDown.UnionWith(s_PendingKeys);
             s_PendingKeys.Clear();
-            s_TouchDown = touching && !s_TouchingLastFrame;
-            s_TouchingLastFrame = touching;
         }
 
         internal static void Reset()
         {
             s_PendingKeys.Clear();
             s_KeysDown.Clear();
-            s_TouchingLastFrame = false;
-            s_TouchDown = false;
             touching = false;
             multiTouchEnabled = false;
             deviceOrientation = DeviceOrientation.LandscapeLeft;

@@ -111,23 +111,10 @@ namespace UnityEngine
             Engine.StopCoroutines(this, null, null, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, null, null, null);
-        }
-
         // Calls the named method once `time` seconds of scaled time have passed.
         public void Invoke(string methodName, float time)
         {
             Engine.s_Invokes.Add(new Engine.InvokeTimer(this, methodName, Time.s_Time + time));
-        }
-
-        public void CancelInvoke()
-        {
-            for (int i = 0; i < Engine.s_Invokes.Count; i++)
-            {
-                if (Engine.s_Invokes[i].owner == this) Engine.s_Invokes[i].cancelled = true;
-            }
         }
     }
 }

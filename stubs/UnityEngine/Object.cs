@@ -78,11 +78,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
         // There is only one scene, so every object already survives; nothing to do.
         public static void DontDestroyOnLoad(Object target)
         {

@@ -46,8 +46,6 @@ namespace UnityEngine
         [SerializeField]
         private float m_GravityScale;
         [SerializeField]
-        private bool m_IsKinematic;
-        [SerializeField]
         private float m_AngularDrag = 0.05f;
 
         public Vector2 velocity
@@ -82,12 +80,6 @@ namespace UnityEngine
             get { return 1f; }
         }
 
-        public bool isKinematic
-        {
-            get { return m_IsKinematic; }
-            set { m_IsKinematic = value; }
-        }
-
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (mode == ForceMode2D.Impulse) m_Velocity += force / mass;
@@ -113,12 +105,9 @@ namespace UnityEngine
                 m_Torque = 0f;
                 return;
             }
-            if (!m_IsKinematic)
-            {
-                m_Velocity += (m_Force / mass + Physics2D.s_Gravity * m_GravityScale) * dt;
-                m_AngularVelocity += m_Torque * Mathf.Rad2Deg * dt;
-                m_AngularVelocity /= 1f + dt * m_AngularDrag;
-            }
+            m_Velocity += (m_Force / mass + Physics2D.s_Gravity * m_GravityScale) * dt;
+            m_AngularVelocity += m_Torque * Mathf.Rad2Deg * dt;
+            m_AngularVelocity /= 1f + dt * m_AngularDrag;
             m_Force = Vector2.zero;
             m_Torque = 0f;
             Transform t = transform;

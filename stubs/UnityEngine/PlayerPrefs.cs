@@ -26,7 +26,6 @@ namespace UnityEngine
                 {
                     JsonElement root = doc.RootElement;
                     ReadSection(root, "ints", JsonValueKind.Number, e => e.GetInt32());
-                    ReadSection(root, "floats", JsonValueKind.Number, e => (float)e.GetDouble());
                     ReadSection(root, "strings", JsonValueKind.String, e => e.GetString());
                 }
             }
@@ -64,12 +63,6 @@ namespace UnityEngine
                     if (s_Values[key] is int) writer.WriteNumber(key, (int)s_Values[key]);
                 }
                 writer.WriteEndObject();
-                writer.WriteStartObject("floats");
-                foreach (string key in keys)
-                {
-                    if (s_Values[key] is float) writer.WriteNumber(key, (double)(float)s_Values[key]);
-                }
-                writer.WriteEndObject();
                 writer.WriteStartObject("strings");
                 foreach (string key in keys)
                 {
@@ -85,11 +78,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return s_Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            s_Values.Remove(key);
         }
 
         public static void DeleteAll()
@@ -111,22 +99,6 @@ namespace UnityEngine
         public static int GetInt(string key)
         {
             return GetInt(key, 0);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            s_Values[key] = value;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
         }
 
         public static void SetString(string key, string value)

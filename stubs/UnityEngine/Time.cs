@@ -39,11 +39,6 @@ namespace UnityEngine
             get { return (float)s_Time; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
         public static float fixedDeltaTime
         {
             get { return 0.02f; }
