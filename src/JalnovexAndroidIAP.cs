@@ -27,7 +27,6 @@ public class JalnovexAndroidIAP : MonoBehaviour
     private Action<bool, GooglePurchase> purchaseCallback;
     private bool isConsumeAfterPurchase;
     private string purchaseProductId;
-    private GooglePurchase consumePurchase;
 
     private static JalnovexAndroidIAP _instance = null;
     public static JalnovexAndroidIAP Instance {
@@ -161,15 +160,6 @@ public class JalnovexAndroidIAP : MonoBehaviour
         GoogleIABManager.purchaseSucceededEvent -= PurchaseSuccess;
         GoogleIABManager.purchaseFailedEvent -= PurchaseFailed;
 
-        // Only a purchase of the item asked for, in the Purchased state, counts as bought.
-        if (purchase == null || purchase.productId != purchaseProductId
-            || purchase.purchaseState != GooglePurchase.GooglePurchaseState.Purchased)
-        {
-            Debug.Log("JalnovexAndroidIAP|PurchaseSuccess|NotPurchased" + "|purchase: " + purchase);
-            PurchaseHandler(false, null);
-            return;
-        }
-
         Debug.Log("JalnovexAndroidIAP|PurchaseSuccess" + "|productId: " + purchase.productId);
         if (isConsumeAfterPurchase)
         {
@@ -192,7 +182,6 @@ public class JalnovexAndroidIAP : MonoBehaviour
     private void ConsumeItem(GooglePurchase purchase)
     {
         Debug.Log("JalnovexAndroidIAP|Consume" + "|productId: " + purchase.productId);
-        consumePurchase = purchase;
 
         GoogleIABManager.consumePurchaseSucceededEvent += ConsumeSuccess;
         GoogleIABManager.consumePurchaseFailedEvent += ConsumeFailed;
@@ -204,25 +193,14 @@ public class JalnovexAndroidIAP : MonoBehaviour
         GoogleIABManager.consumePurchaseSucceededEvent -= ConsumeSuccess;
         GoogleIABManager.consumePurchaseFailedEvent -= ConsumeFailed;
 
-        // The purchase handed back is the one that was bought.
-        GooglePurchase bought = consumePurchase;
-        consumePurchase = null;
-        if (purchase == null || bought == null || purchase.productId != bought.productId)
-        {
-            Debug.Log("JalnovexAndroidIAP|ConsumeSuccess|OtherItem" + "|purchase: " + purchase);
-            PurchaseHandler(false, null);
-            return;
-        }
-
-        Debug.Log("JalnovexAndroidIAP|ConsumeSuccess" + "|productId: " + bought.productId);
-        PurchaseHandler(true, bought);
+        Debug.Log("JalnovexAndroidIAP|ConsumeSuccess" + "|productId: " + purchase.productId);
+        PurchaseHandler(true, purchase);
     }
 
     private void ConsumeFailed(string error)
     {
         GoogleIABManager.consumePurchaseSucceededEvent -= ConsumeSuccess;
         GoogleIABManager.consumePurchaseFailedEvent -= ConsumeFailed;
-        consumePurchase = null;
         Debug.Log("JalnovexAndroidIAP|ConsumeFailed" + "|productId: " + purchaseProductId + "|error: " + error);
         PurchaseHandler(false, null);
     }
