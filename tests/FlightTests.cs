@@ -12,30 +12,13 @@ public class FlightTests
         return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
     }
 
-    // Selects the world, as its card does, and builds its level behind the menu.
-    static void Select(Play play, int world)
-    {
-        play.Data.AddWorld(world);
-        play.Data.playerData.WorldID = world;
-        play.Game.SetWorld();
-        play.Game.SetGameMode();
-        play.Game.ResetGame();
-    }
-
     // Starts a run in the given world.
     static Play StartIn(int world)
     {
         Play play = new Play();
-        Select(play, world);
+        play.Select(world);
         Play.Press("GameUIStart.Button_StartGame");
         return play;
-    }
-
-    // Lets the plane fall to the ground and the continue offer open.
-    static void Crash(Play play)
-    {
-        for (int i = 0; i < 600 && !play.Game.IsGameOver; i++) Engine.Frame(Device.FrameTime);
-        Device.Wait(1f);
     }
 
     [Fact]
@@ -88,7 +71,7 @@ public class FlightTests
         using (Play play = new Play())
         {
             Play.Press("GameUIStart.Button_StartGame");
-            Crash(play);
+            play.Crash();
             Assert.True(play.Game.player.isDead);
             Assert.Matches(@"GameUIContinue: Continue\? \| Fly on \| \d \| 3\n", Play.Screen());
             Assert.Equal(2, play.Data.GetStatus("AttempPyramids"));
@@ -106,26 +89,26 @@ public class FlightTests
     {
         using (Play play = new Play())
         {
-            Select(play, 1);
+            play.Select(1);
             Transform mover = Object.FindObjectsOfType<ObstracleMove>()[0].transform;
             float y = mover.localPosition.y;
             Device.Wait(0.5f);
             Assert.Equal(y + 0.5f, mover.localPosition.y, 1);
 
-            Select(play, 2);
+            play.Select(2);
             Transform bar = Object.FindObjectsOfType<ObstracleRotator>()[0].transform;
             float angle = bar.localEulerAngles.z;
             Device.Wait(1f);
             Assert.Equal((angle + 90f) % 360f, bar.localEulerAngles.z, 0);
 
-            Select(play, 7);
+            play.Select(7);
             Collider2D laser = Object.FindObjectsOfType<ObstracleLaser>()[0].GetComponent<Collider2D>();
             Device.Wait(0.5f);
             Assert.True(laser.enabled);
             Device.Wait(1f);
             Assert.False(laser.enabled);
 
-            Select(play, 3);
+            play.Select(3);
             GameObject stalactite = Object.FindObjectsOfType<ObstracleBlink>()[0].gameobj[0];
             bool shown = stalactite.activeSelf;
             Device.Wait(1.1f);
@@ -239,7 +222,7 @@ public class FlightTests
         {
             play.Data.AddCoin(4);
             Play.Press("GameUIStart.Button_StartGame");
-            Crash(play);
+            play.Crash();
             Play.Press("GameUIContinue.OnButtonContinuePressed");
             Assert.False(play.Game.IsGameOver);
             Assert.True(Play.Showing("InGame"));
@@ -247,7 +230,7 @@ public class FlightTests
             Assert.True(play.Game.player.deadInvisible);
 
             Device.Wait(3f);
-            Crash(play);
+            play.Crash();
             Assert.Matches(@"GameUIContinue: Continue\? \| Fly on \| \d \| 6\n", Play.Screen());
             Play.Press("GameUIContinue.OnButtonContinuePressed");
             Assert.True(Play.Showing("GetCoin"));
@@ -265,7 +248,7 @@ public class FlightTests
         {
             Play.Press("GameUIStart.Button_StartGame");
             play.Fly(5f);
-            Crash(play);
+            play.Crash();
             int distance = play.Game.LastDistance;
             Play.Press("GameUIContinue.OnButtonClosePressed");
             Assert.Contains("GameUIResult: Result | Distance: " + distance + " m | Best: " + distance + " m", Play.Screen());
@@ -275,7 +258,7 @@ public class FlightTests
             Assert.Contains("PositionLine: Best: " + distance + " m", Play.Screen());
             Assert.Contains("InGameText: Attempt 2", Play.Screen());
 
-            Crash(play);
+            play.Crash();
             Play.Press("GameUIContinue.OnButtonClosePressed");
             Play.Press("GameUIResult.OnButtonMenuPressed");
             Device.Wait(0.5f);
@@ -312,7 +295,7 @@ public class FlightTests
         using (Play play = new Play())
         {
             Play.Press("GameUIStart.Button_StartGame");
-            Crash(play);
+            play.Crash();
             Play.Press("GameUIContinue.OnButtonClosePressed");
             Play.Press("GameUIResult.OnButtonRetryPressed");
             Assert.Contains("JalnovexChartboost|ShowAds|ShowInterstitial", play.Log);
@@ -322,7 +305,7 @@ public class FlightTests
             using (Play again = play.Reopen())
             {
                 Play.Press("GameUIStart.Button_StartGame");
-                Crash(again);
+                again.Crash();
                 Play.Press("GameUIContinue.OnButtonClosePressed");
                 Play.Press("GameUIResult.OnButtonMenuPressed");
                 Assert.True(Play.Showing("Start"));
@@ -337,7 +320,7 @@ public class FlightTests
         using (Play play = new Play())
         {
             Play.Press("GameUIStart.Button_StartGame");
-            Crash(play);
+            play.Crash();
             Play.Press("GameUIContinue.OnButtonClosePressed");
             Play.Press("GameUIResult.OnButtonFacebookPressed");
             Device.Wait(1f);
@@ -360,7 +343,7 @@ public class FlightTests
             play.Data.SetStatus("Crashed", 9);
             Play.Press("GameUIStart.Button_StartGame");
             play.Fly(3f);
-            Crash(play);
+            play.Crash();
             Play.Press("GameUIContinue.OnButtonClosePressed");
             Assert.Equal(10, play.Data.GetStatus("Crashed"));
             Assert.True(play.Data.GetAchievement("Crashed1"));
@@ -382,7 +365,7 @@ public class FlightTests
             Play.Press("GameUIWorldSelection.OnButtonClosePressed");
             Play.Press("GameUIStart.Button_StartGame");
             Assert.Contains("design Player:PlaneUse:Biplane 1", GarnoviaGameAnalytics.events);
-            Crash(play);
+            play.Crash();
             Play.Press("GameUIContinue.OnButtonClosePressed");
             Assert.Contains(GarnoviaGameAnalytics.events, e => e.StartsWith("design Player:WorldPlayed:Pyramids:Distance "));
         }

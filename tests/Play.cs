@@ -97,6 +97,23 @@ public sealed class Play : IDisposable
         return new Play(arrange, Prefs);
     }
 
+    // Selects the world, as its card does, and builds its level behind the menu.
+    public void Select(int world)
+    {
+        Data.AddWorld(world);
+        Data.playerData.WorldID = world;
+        Game.SetWorld();
+        Game.SetGameMode();
+        Game.ResetGame();
+    }
+
+    // Lets the plane fall until it crashes, and the continue offer open.
+    public void Crash()
+    {
+        for (int i = 0; i < 1200 && !Game.IsGameOver; i++) Engine.Frame(Device.FrameTime);
+        Device.Wait(1f);
+    }
+
     public void Dispose()
     {
         Close();

@@ -4,12 +4,6 @@ using Xunit;
 
 public class RuleTests
 {
-    static void Crash(Play play)
-    {
-        for (int i = 0; i < 1200 && !play.Game.IsGameOver; i++) Engine.Frame(Device.FrameTime);
-        Device.Wait(1f);
-    }
-
     [Fact]
     public void Migration_AwardsTiersOnlyAboveTheirThresholdsAndRenamesTheStatistics()
     {
@@ -66,14 +60,12 @@ public class RuleTests
         using (Play play = new Play())
         {
             play.Data.AddCoin(100);
-            play.Data.AddWorld(9);
-            play.Data.playerData.WorldID = 9;
-            play.Game.SetWorld();
+            play.Select(9);
             Play.Press("GameUIStart.Button_StartGame");
             int coins = 100;
             foreach (int price in new[] { 3, 6, 12 })
             {
-                Crash(play);
+                play.Crash();
                 Assert.True(Play.Showing("Continue"));
                 Assert.Equal(price, play.Game.GetNextResurrectPrice);
                 Play.Press("GameUIContinue.OnButtonContinuePressed");
@@ -81,7 +73,7 @@ public class RuleTests
                 Assert.Equal(coins, (int)play.Data.playerData.Coins);
                 Device.Wait(3f);
             }
-            Crash(play);
+            play.Crash();
             Assert.False(Play.Showing("Continue"));
             Assert.True(Play.Showing("Result"));
             Assert.Equal(4, play.Data.GetStatus("ContinueUsed") + 1);
@@ -106,10 +98,7 @@ public class RuleTests
             Assert.Empty(Object.FindObjectsOfType<InGameText>());
             Assert.Empty(play.Game.levelManager.GetComponentsInChildren<FinishLine>(true));
 
-            play.Data.AddWorld(9);
-            play.Data.playerData.WorldID = 9;
-            play.Game.SetWorld();
-            play.Game.SetGameMode();
+            play.Select(9);
             Assert.Equal(NewGameManager.GameMode.Endless, play.Game.gameMode);
         }
     }
