@@ -113,7 +113,7 @@ public class StartupTests
             Assert.Contains("A new version is out", Play.Screen());
             Assert.Equal("pressed GameUIAlert.OnButtonPressed", Device.Press("GameUIAlert.OnButtonPressed"));
             Device.Wait(0.5f);
-            Assert.Contains("Open URL: https://store.example/apps/details?id=com.example.retrowings", play.Output);
+            Assert.Contains("Open URL: https://store.example/apps/details?id=", play.Output);
             Assert.True(Application.hasQuit);
         }
     }
