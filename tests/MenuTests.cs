@@ -197,6 +197,7 @@ public class MenuTests
             string screen = Play.Screen();
             Assert.Contains("Take-offs | 7 take-offs", screen);
             Assert.Contains("Take off 5 times | Cleared", screen);
+            Assert.DoesNotContain("Take off 25 times | Cleared", screen);
             Assert.Contains("Play time | Played 00:00:00", screen);
             Assert.Equal("achievement3", ((UISprite)typeof(AchievementElement).GetField("stars", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tiers[2])).spriteName);
         }
