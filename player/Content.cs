@@ -238,9 +238,10 @@ public static class Content
         Lethal(go, "Ground", new Vector3(8, -5, 0), new Vector2(BlockWidth, 1));
         if (runway)
         {
-            GameObject strip = Scene.Obj("Runway", go.transform, new Vector3(4, PlayerStart.y - 0.6f, 0));
+            // A solid strip whose top the plane (radius 0.3) rests on.
+            GameObject strip = Scene.Obj("Runway", go.transform, new Vector3(4, PlayerStart.y - 0.55f, 0));
             strip.layer = RunwayLayer;
-            Box(strip, new Vector2(8, 0.5f));
+            Box(strip, new Vector2(8, 0.5f)).isTrigger = false;
         }
         else
         {
@@ -364,11 +365,12 @@ public static class Content
         return go;
     }
 
-    static void Box(GameObject go, Vector2 size)
+    static BoxCollider2D Box(GameObject go, Vector2 size)
     {
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.size = size;
         box.isTrigger = true;
+        return box;
     }
 
     static void Circle(GameObject go, float radius)

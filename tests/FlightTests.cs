@@ -28,6 +28,10 @@ public class FlightTests
         {
             Device.Press("GameUIStart.Button_StartGame");
             Transform plane = play.Game.player.transform;
+            Device.Wait(2f);
+            Assert.False(play.Game.IsGameOver);
+            Assert.Equal(Content.PlayerStart.y, plane.position.y, 2);
+            Assert.Equal(0, play.Game.InProgressDistance);
             Device.Hold(1f);
             Assert.Equal(Content.PlayerStart.y, plane.position.y, 2);
             Assert.Equal(0f, plane.eulerAngles.z, 2);

@@ -107,9 +107,11 @@ public sealed class Play : IDisposable
         Game.ResetGame();
     }
 
-    // Lets the plane fall until it crashes, and the continue offer open.
+    // Rolls the plane off the runway if a run has just begun, then lets it fall until it crashes,
+    // and the continue offer open.
     public void Crash()
     {
+        if (Game.InProgressDistance == 0) Device.Hold(1.5f);
         for (int i = 0; i < 1200 && !Game.IsGameOver; i++) Engine.Frame(Device.FrameTime);
         Device.Wait(1f);
     }

@@ -62,15 +62,15 @@ public class RuleTests
             play.Data.AddCoin(100);
             play.Select(9);
             Play.Press("GameUIStart.Button_StartGame");
-            int coins = 100;
             foreach (int price in new[] { 3, 6, 12 })
             {
                 play.Crash();
                 Assert.True(Play.Showing("Continue"));
                 Assert.Equal(price, play.Game.GetNextResurrectPrice);
-                Play.Press("GameUIContinue.OnButtonContinuePressed");
-                coins -= price;
-                Assert.Equal(coins, (int)play.Data.playerData.Coins);
+                int coins = play.Data.playerData.Coins;
+                Device.Press("GameUIContinue.OnButtonContinuePressed");
+                Play.Until(() => !play.Game.IsGameOver);
+                Assert.Equal(coins - price, (int)play.Data.playerData.Coins);
                 Device.Wait(3f);
             }
             play.Crash();

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): plain 2D physics. Rigidbodies integrate forces and
 // velocities (mass 1, inertia 1); circle and box colliders report trigger enter/stay/exit and answer
-// overlap queries. There is no solid collision response.
+// overlap queries. A body's non-trigger collider is pushed out of the static non-trigger colliders it
+// overlaps, along the shortest way, and loses the part of its velocity that points into them (no
+// friction, bounce or rotation response).
 using System;
 using System.Collections.Generic;
 
@@ -242,17 +244,35 @@ namespace UnityEngine
 
         public static bool Overlap(Shape2D a, Shape2D b)
         {
-            if (!a.isBox && !b.isBox)
-            {
-                float r = a.radius + b.radius;
-                return (a.center - b.center).sqrMagnitude <= r * r;
-            }
-            if (a.isBox && b.isBox) return BoxBox(a, b);
-            return a.isBox ? BoxCircle(a, b) : BoxCircle(b, a);
+            Vector2 push;
+            return Overlap(a, b, out push);
         }
 
-        private static bool BoxCircle(Shape2D box, Shape2D circle)
+        // Whether the shapes overlap (touching counts); push is the shortest move of a out of b.
+        public static bool Overlap(Shape2D a, Shape2D b, out Vector2 push)
         {
+            push = Vector2.zero;
+            if (!a.isBox && !b.isBox)
+            {
+                Vector2 d = a.center - b.center;
+                float r = a.radius + b.radius;
+                if (d.sqrMagnitude > r * r) return false;
+                float length = d.magnitude;
+                push = (length > 1e-6f ? d / length : Vector2.up) * (r - length);
+                return true;
+            }
+            if (a.isBox && b.isBox) return BoxBox(a, b, out push);
+            if (!a.isBox) return BoxCircle(b, a, out push);
+            bool hit = BoxCircle(a, b, out push);
+            push = -push;
+            return hit;
+        }
+
+        // push moves the circle out of the box: away from the nearest point, or, from inside, out
+        // through the nearest side.
+        private static bool BoxCircle(Shape2D box, Shape2D circle, out Vector2 push)
+        {
+            push = Vector2.zero;
             Vector2 d = circle.center - box.center;
             float lx = Vector2.Dot(d, box.axisX);
             float ly = Vector2.Dot(d, box.axisY);
@@ -260,11 +280,22 @@ namespace UnityEngine
             float cy = Mathf.Clamp(ly, -box.half.y, box.half.y);
             float dx = lx - cx;
             float dy = ly - cy;
-            return dx * dx + dy * dy <= circle.radius * circle.radius;
+            float r = circle.radius;
+            if (dx * dx + dy * dy > r * r) return false;
+            float length = (float)Math.Sqrt(dx * dx + dy * dy);
+            if (length > 1e-6f)
+                push = (box.axisX * dx + box.axisY * dy) * ((r - length) / length);
+            else if (box.half.x - Math.Abs(lx) < box.half.y - Math.Abs(ly))
+                push = box.axisX * ((lx < 0f ? -1f : 1f) * (box.half.x - Math.Abs(lx) + r));
+            else
+                push = box.axisY * ((ly < 0f ? -1f : 1f) * (box.half.y - Math.Abs(ly) + r));
+            return true;
         }
 
-        private static bool BoxBox(Shape2D a, Shape2D b)
+        private static bool BoxBox(Shape2D a, Shape2D b, out Vector2 push)
         {
+            push = Vector2.zero;
+            float least = float.MaxValue;
             Vector2 d = b.center - a.center;
             Vector2[] axes = new Vector2[] { a.axisX, a.axisY, b.axisX, b.axisY };
             for (int i = 0; i < axes.Length; i++)
@@ -272,7 +303,13 @@ namespace UnityEngine
                 Vector2 axis = axes[i];
                 float ra = a.half.x * Math.Abs(Vector2.Dot(a.axisX, axis)) + a.half.y * Math.Abs(Vector2.Dot(a.axisY, axis));
                 float rb = b.half.x * Math.Abs(Vector2.Dot(b.axisX, axis)) + b.half.y * Math.Abs(Vector2.Dot(b.axisY, axis));
-                if (Math.Abs(Vector2.Dot(d, axis)) > ra + rb) return false;
+                float depth = ra + rb - Math.Abs(Vector2.Dot(d, axis));
+                if (depth < 0f) return false;
+                if (depth < least)
+                {
+                    least = depth;
+                    push = axis * (Vector2.Dot(d, axis) > 0f ? -depth : depth);
+                }
             }
             return true;
         }
@@ -310,12 +347,43 @@ namespace UnityEngine
             return stored;
         }
 
-        // One physics step: integrate the bodies, then report trigger contacts.
+        // One physics step: integrate the bodies, resolve solid contacts, then report trigger
+        // contacts.
         internal static void Step(float dt)
         {
             int bodies = Engine.s_Rigidbodies.Count;
             for (int i = 0; i < bodies; i++) Engine.s_Rigidbodies[i].Integrate(dt);
+            Collide();
             UpdateTriggers();
+        }
+
+        // A body's non-trigger collider is pushed out of each static non-trigger collider it
+        // overlaps and loses the part of its velocity that points into it.
+        private static void Collide()
+        {
+            int count = Engine.s_Colliders.Count;
+            for (int i = 0; i < count; i++)
+            {
+                Collider2D moving = Engine.s_Colliders[i];
+                Rigidbody2D body = Solid(moving) ? moving.attachedRigidbody : null;
+                if ((object)body == null) continue;
+                for (int j = 0; j < count; j++)
+                {
+                    Collider2D wall = Engine.s_Colliders[j];
+                    Vector2 push;
+                    if (!Solid(wall) || (object)wall.attachedRigidbody != null) continue;
+                    if (!Shape2D.Overlap(moving.GetShape(), wall.GetShape(), out push) || push == Vector2.zero) continue;
+                    body.transform.position += (Vector3)push;
+                    Vector2 normal = push.normalized;
+                    float into = Vector2.Dot(body.velocity, normal);
+                    if (into < 0f) body.velocity -= normal * into;
+                }
+            }
+        }
+
+        private static bool Solid(Collider2D c)
+        {
+            return !c.m_Destroyed && c.isActiveAndEnabled && !c.isTrigger;
         }
 
         internal static void ResetContacts()
