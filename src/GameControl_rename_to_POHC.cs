@@ -69,7 +69,9 @@ public partial class GameControl
 		GameUI<GameUICoins>.Instance.Hide();
         GameUI<GameUIBackground>.Instance.Show(duration: 0.2f, alpha: 1.0f);
 
-
+		CustomAndroidAction(()=>{
+			Pause();
+		});
     }
     public void ExitGameFromPause()
     {

@@ -12,6 +12,7 @@ public partial class GameControl
 	    GameUI<GameUIBackground>.Instance.Show(duration: 0.2f, alpha: 0.5f);
 
 		CustomAndroidAction(()=>{
+			GameUI<GameUIContinue>.Instance.StopCoroutine("CoroutineContinueCounter");
 			Surrender();
 		});
     }
@@ -24,6 +25,7 @@ public partial class GameControl
             }
         );
 		CustomAndroidAction(()=>{
+			GameUI<GameUIContinue>.Instance.StopCoroutine("CoroutineContinueCounter");
 			Surrender();
 		});
         

@@ -211,7 +211,9 @@ public class FlightTests
             Assert.Equal(0, play.Game.InProgressDistance);
             Assert.True(play.Game.IsInGameplay);
 
-            Play.Press("GameUIInGame.OnButtonPausePressed");
+            Device.Back();
+            Device.Wait(0.5f);
+            Assert.True(Play.Showing("Pause"));
             Play.Press("GameUIPause.OnButtonMenuPressed");
             Device.Wait(0.5f);
             Assert.True(Play.Showing("Start"));
@@ -242,6 +244,29 @@ public class FlightTests
             Assert.True(Play.Showing("Continue"));
             Device.Wait(3.5f);
             Assert.True(Play.Showing("Result"));
+
+            // Giving up with the back key, on the offer and back from the store, stops its
+            // countdown: the next run waits on the runway past it, and its back key pauses.
+            foreach (bool fromStore in new[] { false, true })
+            {
+                Play.Press("GameUIResult.OnButtonRetryPressed");
+                play.Crash();
+                if (fromStore)
+                {
+                    Play.Press("GameUIContinue.OnButtonContinuePressed");
+                    Play.Press("GameUIGetCoins.OnButtonClosePressed");
+                }
+                Device.Back();
+                Device.Wait(0.5f);
+                Play.Press("GameUIResult.OnButtonRetryPressed");
+                Device.Wait(5f);
+                Device.Back();
+                Device.Wait(0.5f);
+                Assert.True(Play.Showing("Pause"));
+                Play.Press("GameUIPause.OnButtonResumePressed");
+                play.Crash();
+                Play.Press("GameUIContinue.OnButtonClosePressed");
+            }
         }
     }
 
