@@ -1,5 +1,5 @@
 // The device around the game: a finger on the screen, the back key, the app leaving and regaining
-// focus, taps on buttons, and what the screen shows. The start runs the typed commands through it,
+// focus, turning the device, taps on buttons, and what the screen shows. The start runs the typed commands through it,
 // and the tests drive the game with it.
 using System;
 using System.Collections.Generic;
@@ -31,6 +31,15 @@ public static class Device
     {
         Input.PressKey(KeyCode.Escape);
         Engine.Frame(FrameTime);
+    }
+
+    // The device is turned; where it stands in a screen orientation, auto-rotation turns the
+    // screen with it.
+    public static void Turn(DeviceOrientation orientation)
+    {
+        Input.deviceOrientation = orientation;
+        ScreenOrientation screen;
+        if (Enum.TryParse(orientation.ToString(), out screen)) UnityEngine.Screen.orientation = screen;
     }
 
     // Taps the button whose On Click calls "Type.Method" or "Type[i].Method" on the i-th active
@@ -102,7 +111,7 @@ public static class Device
     }
 
     // What the screen shows: the panels showing and the text of their active labels, the texts of
-    // the run, coins, stars, distance and the music playing.
+    // the run, coins, stars, distance, the music playing and the screen's orientation.
     public static string Screen()
     {
         StringBuilder text = new StringBuilder();
@@ -133,6 +142,7 @@ public static class Device
         text.Append("coins: ").Append((int)data.playerData.Coins).Append("  stars: ").Append((int)data.playerData.Stars)
             .Append("  distance: ").Append(distance).Append(" m\n");
         text.Append("music: ").Append(Music()).Append('\n');
+        text.Append("orientation: ").Append(UnityEngine.Screen.orientation).Append('\n');
         return "panels: " + string.Join(", ", showing) + "\n" + text;
     }
 
@@ -203,6 +213,10 @@ public static class Device
                 return true;
             case "screen":
                 Console.Write(Screen());
+                return true;
+            case "turn":
+                if (words.Length != 2 || !Enum.IsDefined(typeof(DeviceOrientation), words[1])) return false;
+                Turn((DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), words[1]));
                 return true;
             case "quit":
                 Application.Quit();

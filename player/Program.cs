@@ -12,6 +12,12 @@ public static class Program
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+            // --redirect FROM=TO points the game's fixed web address FROM at TO on this machine.
+            else if (args[i] == "--redirect" && i + 1 < args.Length)
+            {
+                string[] pair = args[++i].Split(new[] { '=' }, 2);
+                if (pair.Length == 2) WWW.redirects[pair[0]] = pair[1];
+            }
         }
         PlayerPrefs.Load(Path.GetFullPath(prefs));
 
