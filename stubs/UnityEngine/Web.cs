@@ -1,9 +1,10 @@
-// Stand-in for the Unity engine (UnityEngine): WWW (a real HTTP GET), WWWForm and Ping (a real ICMP
-// ping), each running on a background task while the game polls isDone.
+// Stand-in for the Unity engine (UnityEngine): WWW (a real HTTP GET) on a background task, WWWForm,
+// and Ping (a real ICMP ping) on a thread of its own, while the game polls isDone.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -127,18 +128,20 @@ namespace UnityEngine
         private volatile bool m_IsDone;
         private int m_Time = -1;
 
+        // A thread of its own, as the engine's native ping: a busy thread pool would hold it back past
+        // the game's timeout, which counts game time.
         public Ping(string address)
         {
-            Task.Run(() => Send(address));
+            new Thread(() => Send(address)) { IsBackground = true }.Start();
         }
 
-        private async Task Send(string address)
+        private void Send(string address)
         {
             try
             {
                 using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
                 {
-                    System.Net.NetworkInformation.PingReply reply = await ping.SendPingAsync(address, 4000).ConfigureAwait(false);
+                    System.Net.NetworkInformation.PingReply reply = ping.Send(address, 4000);
                     if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) m_Time = (int)reply.RoundtripTime;
                 }
             }
