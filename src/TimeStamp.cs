@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Seconds since 1970-01-01. Now, Today, Tomorrow and Yesterday use the local clock, and UTC uses
@@ -11,7 +12,7 @@ public class TimeStamp {
     {
         get
         {
-            var ret = DateTime.Now.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
+            var ret = DateTime.Now.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
             // A tick is 100 ns, so 10,000,000 ticks make one second.
             ret /= 10000000; //Convert windows ticks to seconds
             return ret;
@@ -22,7 +23,7 @@ public class TimeStamp {
     {
         get
         {
-            var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
+            var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
             ret /= 10000000; //Convert windows ticks to seconds
             return ret;
         }
@@ -32,7 +33,7 @@ public class TimeStamp {
     {
         get
         {
-            var ret = DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
+            var ret = DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
             ret /= 10000000; //Convert windows ticks to seconds
             return ret;
         }
@@ -41,7 +42,7 @@ public class TimeStamp {
     public static long Tomorrow {
         get
         {
-            var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
+            var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
             ret /= 10000000; //Convert windows ticks to seconds
             // Adds a fixed 86400 s (24 h) to today's local midnight.
             ret += 86400;
@@ -53,7 +54,7 @@ public class TimeStamp {
     {
         get
         {
-            var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
+            var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
             ret /= 10000000; //Convert windows ticks to seconds
             // Subtracts a fixed 86400 s (24 h) from today's local midnight.
             ret -= 86400;
