@@ -45,15 +45,15 @@ public class GarnoviaAntiCheat : MonoBehaviour
     {
         if (deviceLockLevel == DeviceLockLevel.None)
         {
-            ObscuredPrefs.DeviceLockLevel.None.ToString();
+            ObscuredPrefs.lockToDevice = ObscuredPrefs.DeviceLockLevel.None;
         }
         else if (deviceLockLevel == DeviceLockLevel.Soft)
         {
-            ObscuredPrefs.DeviceLockLevel.Soft.ToString();
+            ObscuredPrefs.lockToDevice = ObscuredPrefs.DeviceLockLevel.Soft;
         }
         else if (deviceLockLevel == DeviceLockLevel.Strict)
         {
-            ObscuredPrefs.DeviceLockLevel.Strict.ToString();
+            ObscuredPrefs.lockToDevice = ObscuredPrefs.DeviceLockLevel.Strict;
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for CodeStage Anti-Cheat Toolkit: ObscuredPrefs, PlayerPrefs whose entries are encrypted
-// with a crypto key (AES-256-CBC plus an HMAC-SHA256 seal, keys derived from the crypto key).
+// with a crypto key (AES-256-CBC plus an HMAC-SHA256 seal, keys derived from the crypto key), and
+// locked to this device (the machine's name stands for its id) as the game asks.
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -31,12 +32,19 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         /// </summary>
         public static bool preservePlayerPrefs;
 
+        /// <summary>
+        /// Entries written under a lock are sealed with this device's id beside the crypto key. Soft
+        /// still reads entries written without the lock; Strict reads only this device's entries.
+        /// </summary>
+        public static DeviceLockLevel lockToDevice;
+
         /// <summary>Called each time an entry cannot be decrypted with the current crypto key.</summary>
         public static Action onPossibleForeignSavesDetected;
 
         const string DefaultCryptoKey = "ObscuredPrefsStandIn";
 
         static string cryptoKey = DefaultCryptoKey;
+        static string derivedFrom;
         static byte[] encKey;
         static byte[] macKey;
 
@@ -44,8 +52,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetNewCryptoKey(string newKey)
         {
             cryptoKey = newKey ?? string.Empty;
-            encKey = null;
-            macKey = null;
         }
 
         public static void SetString(string key, string value)
@@ -66,7 +72,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
                 return defaultValue;
 
             string plain;
-            if (TryDecrypt(entry, PlayerPrefs.GetString(entry, string.Empty), out plain))
+            string stored = PlayerPrefs.GetString(entry, string.Empty);
+            if (TryDecrypt(entry, stored, LockedKey(), out plain)
+                || lockToDevice == DeviceLockLevel.Soft && TryDecrypt(entry, stored, cryptoKey, out plain))
                 return plain;
 
             Debug.LogWarning("ObscuredPrefs: the entry for '" + key + "' does not open with the current crypto key (foreign or edited save).");
@@ -88,12 +96,18 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return "OP_" + Convert.ToHexString(hash, 0, 16).ToLowerInvariant();
         }
 
-        static void DeriveKeys()
+        static string LockedKey()
         {
-            if (encKey != null)
+            return lockToDevice == DeviceLockLevel.None ? cryptoKey : cryptoKey + "@device:" + Environment.MachineName;
+        }
+
+        static void DeriveKeys(string key)
+        {
+            if (key == derivedFrom)
                 return;
-            encKey = SHA256.HashData(Encoding.UTF8.GetBytes("enc:" + cryptoKey));
-            macKey = SHA256.HashData(Encoding.UTF8.GetBytes("mac:" + cryptoKey));
+            derivedFrom = key;
+            encKey = SHA256.HashData(Encoding.UTF8.GetBytes("enc:" + key));
+            macKey = SHA256.HashData(Encoding.UTF8.GetBytes("mac:" + key));
         }
 
         static byte[] Seal(string entry, byte[] iv, byte[] cipher)
@@ -108,7 +122,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         static string Encrypt(string entry, string value)
         {
-            DeriveKeys();
+            DeriveKeys(LockedKey());
             using (Aes aes = Aes.Create())
             {
                 aes.Key = encKey;
@@ -124,10 +138,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             }
         }
 
-        static bool TryDecrypt(string entry, string stored, out string value)
+        static bool TryDecrypt(string entry, string stored, string key, out string value)
         {
             value = null;
-            DeriveKeys();
+            DeriveKeys(key);
             byte[] blob;
             try
             {
