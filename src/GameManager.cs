@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour
 			Singleton<GameData>.Instance.SetStatus("BestDistance"+worldProperty.worldName, bestDistance);
 		}
 		
-		if(deathCount == 1) bestFly = lastDistance;
+		if(deathCount == 0) bestFly = lastDistance;
 		
 		// Sends the results before the world is marked cleared and the next worlds are unlocked.
 		OnPlayerSurrender ();
@@ -276,9 +276,7 @@ public class GameManager : MonoBehaviour
 			string ct = Singleton<GameData>.Instance.GetWorld(unlock).worldNameKey;
 			GameUI<GameUIAchievementPopup>.Instance.SetUnlockWorld(ct);
 			
-			// Reports the world that was cleared, not the world that was unlocked, once for each
-			// unlocked world.
-			Singleton<GameAnalyticsManager>.Instance.PlayerWorldUnlocked(worldProperty,"Play");
+			Singleton<GameAnalyticsManager>.Instance.PlayerWorldUnlocked(Singleton<GameData>.Instance.GetWorld(unlock),"Play");
 		}
 		
 		GameUI<GameUIWorldSelection>.Instance.Refresh();
@@ -340,7 +338,7 @@ public class GameManager : MonoBehaviour
 			
 		Singleton<GameAnalyticsManager>.Instance.PlayerPlaneUsed(playerPlane);
 		Restart ();
-		StartCoroutine("CheckAchievement");
+		StopCoroutine("CheckAchievement");
 	}
 
 	public void RestartGameFromPause(){

@@ -236,6 +236,8 @@ public class NewGameManager : Singleton<NewGameManager> {
         Singleton<GameAnalyticsManager>.Instance.PlayerPlaneUsed(planeProperty);
 
 		Singleton<GameControl>.Instance.ChartboostsShowAdsInGame(()=>{
+            // Chosen again, as in StartGame: a world cleared in the last run plays Endless.
+            SetGameMode();
             ResetGame();
             BeginGame();
 
@@ -399,6 +401,7 @@ public class NewGameManager : Singleton<NewGameManager> {
             }
             else
             {
+                GarnoviaEveryplay.Instance.StopRecording();
                 Singleton<GameControl>.Instance.Result();
             } 
         }));
@@ -438,7 +441,7 @@ public class NewGameManager : Singleton<NewGameManager> {
 			Singleton<GameData>.Instance.AddWorld(unlockID);
 			string nextWorldNameKey = Singleton<GameData>.Instance.GetWorld(unlockID).worldNameKey;
 			GameUI<GameUIAchievementPopup>.Instance.SetUnlockWorld(nextWorldNameKey);
-            Singleton<GameAnalyticsManager>.Instance.PlayerWorldUnlocked(worldProperty, "Play");
+            Singleton<GameAnalyticsManager>.Instance.PlayerWorldUnlocked(Singleton<GameData>.Instance.GetWorld(unlockID), "Play");
 		}
 
         GameUI<GameUIWorldSelection>.Instance.Refresh();
