@@ -1007,9 +1007,8 @@ public class AchievementManager : MonoBehaviour {
             }
 
             // Checked independently of the interval above. Every plane within the current star
-            // count is passed to AddPlane and reported to analytics on each call, not only newly
-            // reached ones.
-            if ((int) gameData.playerData.Stars >= planeInfo.unlockStars) {
+            // count that the player does not own yet is added and reported to analytics.
+            if ((int) gameData.playerData.Stars >= planeInfo.unlockStars && !gameData.ContainPlane(planeInfo.planeID)) {
                 notifyUnlock = true;
                 gameData.AddPlane(planeInfo.planeID);                                   
                 // Saved per plane as soon as it is granted.

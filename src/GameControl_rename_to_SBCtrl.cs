@@ -79,6 +79,7 @@ public partial class GameControl
     {
 
         GameUI<GameUICoins>.Instance.Hide();
+        GameUI<GameUIStars>.Instance.Hide();
         GameUI<GameUIBuyPlane>.Instance.Hide();
         Singleton<GameData>.Instance.AddPlane(plane.planeID);
         Singleton<GameData>.Instance.RemoveCoin((int) plane.unlockCoins);

@@ -61,9 +61,8 @@ public class JalnovexBehavior : MonoBehaviour {
 		var monoBehaviours = FindObjectsOfType<MonoBehaviour>();
 		var list = new List<I>();
 		foreach(var behaviour in monoBehaviours) {
-			// GetComponent returns the first match on the object, so an object with several
-			// MonoBehaviours adds it once per behaviour.
-			var instance = behaviour.GetComponent(typeof(I)) as I;
+			// Each behaviour that implements I is added once.
+			var instance = behaviour as I;
 			if(instance != null) {
 				list.Add(instance);
 			}

@@ -23,7 +23,7 @@ public class ObstracleWindZone : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D other)
     {
-        if (!player.deadInvisible && other.CompareTag("Player"))
+        if (other.CompareTag("Player") && !player.deadInvisible)
         {
             // The push is applied every physics step while inside the zone, except during the
             // post-resurrection invisibility.

@@ -47,8 +47,7 @@ public class WorldSelectorList : MonoBehaviour {
             selectorList.Add(elem);
 
             // After the fourth card, e.g. storage 0..3, the page is closed: its grid is
-            // repositioned and counted. With 6 worlds Count becomes 1 and the second page of 2 is
-            // neither counted nor repositioned.
+            // repositioned and counted.
             if (storage == 3)
             {
                 storage = 0;
@@ -56,6 +55,12 @@ public class WorldSelectorList : MonoBehaviour {
                 Count++;
             }
             else storage++;
+        }
+        // A last page of fewer than four cards is closed as well.
+        if (storage > 0)
+        {
+            worldSelectorSet.uiGrid.Reposition();
+            Count++;
         }
 		
 		grid.Reposition();
