@@ -43,7 +43,7 @@ public partial class GameControl
 	{
         GameUI<GameUIAlert>.Instance.Hide();
 		// Puts back the handler saved when the alert opened.
-		CustomAndroidAction(lastAndroidAction);
+		AndroidManager.Instance.actionEscapeButton = lastAndroidAction;
 	}
 
 	/// <summary>

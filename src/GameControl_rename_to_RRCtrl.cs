@@ -205,7 +205,7 @@ public partial class GameControl
 
 	public void EndShareLoading()
 	{
-        CustomAndroidAction(lastAndroidAction);
+        AndroidManager.Instance.actionEscapeButton = lastAndroidAction;
 		GameUI<GameUILoader>.Instance.Hide();
 		HideShareDialog();
 	}
@@ -232,6 +232,6 @@ public partial class GameControl
 	{
         GameUI<GameUIAlert>.Instance.Hide();
         // Puts back whatever handler was saved last; if none was saved, back does nothing.
-        CustomAndroidAction(lastAndroidAction);
+        AndroidManager.Instance.actionEscapeButton = lastAndroidAction;
 	}
 }

@@ -43,15 +43,18 @@ public class GarnoviaNotificationController : MonoBehaviour
         Instance.SetNotification(GarnoviaLocalization.Get("NOTIFICATION_HEADER"), GarnoviaLocalization.Get("NOTIFICATION_DESCRIPTION"), RETENTION_NOTIFICATION_DURATION);
     }
 
-    private void OnApplicationPause()
+    private void OnApplicationPause(bool pause)
     {
-        Instance.SetNotification(GarnoviaLocalization.Get("NOTIFICATION_HEADER"), GarnoviaLocalization.Get("NOTIFICATION_DESCRIPTION"), RETENTION_NOTIFICATION_DURATION);
+        // Only when the app is left, not when the player comes back.
+        if (pause) Instance.SetNotification(GarnoviaLocalization.Get("NOTIFICATION_HEADER"), GarnoviaLocalization.Get("NOTIFICATION_DESCRIPTION"), RETENTION_NOTIFICATION_DURATION);
     }
 
     void Start()
     {
         NOTIFICATION_REQUEST_CODE = 101001;
         RETENTION_NOTIFICATION_REQUEST_CODE = 101002;
+        NOTIFICATION_TITLE = RETENTATION_NOTIFICATION_TITLE = GarnoviaLocalization.Get("NOTIFICATION_HEADER");
+        NOTIFICATION_TEXT = RETENTATION_NOTIFICATION_TEXT = GarnoviaLocalization.Get("NOTIFICATION_DESCRIPTION");
         // isInit turns true only after Start, not in Awake.
         isInit = true;
     }
@@ -81,7 +84,7 @@ public class GarnoviaNotificationController : MonoBehaviour
         // The retention reminder has its own code, so it can be pending alongside the general one
         // and must be cleared separately.
         GarnoviaAndroidPluginAdaptor.instance.SetPendingNotificationBySeconds(RETENTION_NOTIFICATION_REQUEST_CODE, RETENTION_NOTIFICATION_DURATION,
-             NOTIFICATION_TITLE,NOTIFICATION_TEXT, true);
+             RETENTATION_NOTIFICATION_TITLE,RETENTATION_NOTIFICATION_TEXT, true);
     }
 
     public void ClearHeartNotification()

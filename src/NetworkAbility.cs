@@ -82,8 +82,8 @@ public class NetworkAbility : MonoBehaviour
 			
 			yield return ping;
 		}
-			// Completion alone counts as success. The round-trip time is not inspected.
-            isNetworkAvailable = true;
-			actionCallback (true);
+			// Only a reply counts as success: a ping that got none has a time of -1.
+            isNetworkAvailable = ping.time >= 0;
+			actionCallback (isNetworkAvailable);
 	}
 }

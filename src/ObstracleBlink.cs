@@ -88,8 +88,8 @@ public class ObstracleBlink : MonoBehaviour {
         {
             go.enabled = true;
         }
-        // Switches back to 0.3 alpha with colliders off after speed seconds.
-        Invoke("UnFade", speed);
+        // Switches back to 0.3 alpha with colliders off halfway to the next Fade.
+        Invoke("UnFade", speed / 2);
     }
 
     public void UnFade()

@@ -85,6 +85,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
+        Instance.StopCoroutine("FadeBGM");
         foreach (var item in Instance.BGM)
         {
             if (item.name == name)
@@ -109,7 +110,7 @@ public class SoundManager : MonoBehaviour
         {
             // The fade uses real time, so it still progresses while timeScale is 0, and it ends in
             // a pause.
-            Instance.StartCoroutine(Instance.FadeBGM(fadeTime));
+            Instance.StartCoroutine("FadeBGM", fadeTime);
         }
         else {
             Instance.sourceBGM.Pause();
@@ -122,7 +123,9 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        // Restores volume after a fade. Play resumes a paused clip from where it stopped.
+        // Stops a fade still running and restores volume after it. Play resumes a paused clip from
+        // where it stopped.
+        Instance.StopCoroutine("FadeBGM");
         Instance.sourceBGM.volume = 1f;
         Instance.sourceBGM.Play();
     }

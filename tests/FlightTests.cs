@@ -117,6 +117,14 @@ public class FlightTests
             bool shown = stalactite.activeSelf;
             Device.Wait(1.1f);
             Assert.NotEqual(shown, stalactite.activeSelf);
+
+            // A blinking line is lit for half of each period and dimmed, harmless, for the other.
+            play.Select(4);
+            Collider2D line = System.Array.Find(Object.FindObjectsOfType<ObstracleBlink>(), b => b.isActiveLine).GetComponent<Collider2D>();
+            Device.Wait(0.75f);
+            Assert.False(line.enabled);
+            Device.Wait(0.5f);
+            Assert.True(line.enabled);
         }
     }
 
@@ -351,6 +359,7 @@ public class FlightTests
             Play.Press("GameUIStart.Button_StartGame");
             play.Crash();
             Play.Press("GameUIContinue.OnButtonClosePressed");
+            System.Action resultBack = AndroidManager.Instance.actionEscapeButton;
             Play.Press("GameUIResult.OnButtonFacebookPressed");
             Device.Wait(1f);
             Assert.Contains("GameUIAlert: Shared on Facebook!", Play.Screen());
@@ -358,6 +367,7 @@ public class FlightTests
             Assert.Contains("New best: ", play.Log);
             Assert.Contains("design Player:FacebookShare:BestScore 1", GarnoviaGameAnalytics.events);
             Play.Press("GameUIAlert.OnButtonPressed");
+            Assert.Same(resultBack, AndroidManager.Instance.actionEscapeButton);
             Device.Back();
             Device.Wait(0.5f);
             Assert.True(Play.Showing("Start"));

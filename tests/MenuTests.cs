@@ -227,8 +227,10 @@ public class MenuTests
             Play.Press("GameUISideMenu.OnButtonOptionPressed");
             Play.Press("GameUIOption.OnButtonBGMPressed");
             Assert.True(Play.Showing("MusicSelect"));
+            // A fade still running does not pause the track chosen after it began.
+            SoundManager.PauseBGM(0.2f);
             Play.Press("GameUIMusicSelect.OnButtonMusic2Pressed");
-            Assert.Contains("music: Gameplay2", Play.Screen());
+            Assert.Contains("music: Gameplay2\n", Play.Screen());
             Assert.Equal(2, PlayerPrefs.GetInt("GameOptionBGMID"));
             Play.Press("GameUIMusicSelect.OnButtonMusicRandomPressed");
             Assert.True(GameOption.OptionEnableRandomBGM);

@@ -131,11 +131,14 @@ public class RuleTests
         using (Play play = new Play(() => Application.internetReachability = NetworkReachability.NotReachable))
         {
             Play.Press("GameUISideMenu.OnButtonMoneyPressed");
+            System.Action storeBack = AndroidManager.Instance.actionEscapeButton;
             Play.Press("GameUIGetCoins.OnButtonNoBuyAllWorldsPressed");
             Assert.Contains("GameUIAlert: No internet connection. | OK", Play.Screen());
             Assert.False(NetworkAbility.isNetworkAvailable);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Play.Press("GameUIAlert.OnButtonPressed");
+            // The store's own back handler is put back as it was, not wrapped once more.
+            Assert.Same(storeBack, AndroidManager.Instance.actionEscapeButton);
             Play.Press("GameUIGetCoins.OnButtonNoBuyAllWorldsPressed");
             Play.Until(() => NetworkAbility.isNetworkAvailable);
             Play.Press("GameUIAlert.OnButtonPressed");

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Reflection;
 using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -98,6 +99,14 @@ public class StartupTests
             Assert.True(play.Data.ContainPlane(4));
             Assert.False(play.Data.ContainPlane(50));
             Assert.True(JalnovexAndroidIAP.IsItemAvailable("new25coins"));
+
+            // A ping that gets no reply means no network.
+            typeof(NetworkAbility).GetField("pingAddress", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(NetworkAbility.Instance, string.Empty);
+            bool? connected = null;
+            NetworkAbility.Instance.Check(ok => connected = ok);
+            Play.Until(() => connected != null);
+            Assert.False(connected.Value);
+            Assert.False(NetworkAbility.isNetworkAvailable);
         }
     }
 
@@ -141,6 +150,10 @@ public class StartupTests
             Assert.DoesNotContain("SetPendingNotificationBySeconds", play.Log);
             Engine.Pause(true);
             Assert.Contains("GarnoviaActivity.SetPendingNotificationBySeconds(currentActivity, 101001, 5, ", play.Log);
+            // Coming back sets no reminder.
+            int set = play.Log.Split("SetPendingNotificationBySeconds(currentActivity").Length;
+            Engine.Pause(false);
+            Assert.Equal(set, play.Log.Split("SetPendingNotificationBySeconds(currentActivity").Length);
         }
     }
 }
