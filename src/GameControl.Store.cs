@@ -24,8 +24,8 @@ public partial class GameControl
 		Singleton<GameData>.Instance.AddWorldClear(world.worldID);
         // Coins are removed without a balance check here, so the caller must confirm the player
         // can pay.
-        Singleton<GameData>.Instance.RemoveCoin((int) world.unlockCoins);
-        AchievementManager.Instance.UpdateBuy((int) world.unlockCoins);
+        Singleton<GameData>.Instance.RemoveCoin(world.unlockCoins);
+        AchievementManager.Instance.UpdateBuy(world.unlockCoins);
         GameUI<GameUIWorldSelection>.Instance.Refresh();
         Singleton<GameData>.Instance.Save();
         
@@ -82,8 +82,8 @@ public partial class GameControl
         GameUI<GameUIStars>.Instance.Hide();
         GameUI<GameUIBuyPlane>.Instance.Hide();
         Singleton<GameData>.Instance.AddPlane(plane.planeID);
-        Singleton<GameData>.Instance.RemoveCoin((int) plane.unlockCoins);
-        AchievementManager.Instance.UpdateBuy((int) plane.unlockCoins);
+        Singleton<GameData>.Instance.RemoveCoin(plane.unlockCoins);
+        AchievementManager.Instance.UpdateBuy(plane.unlockCoins);
         GameUI<GameUIPlaneSelection>.Instance.Refresh();
         Singleton<GameData>.Instance.Save();
         

@@ -88,8 +88,6 @@ public partial class GameControl : Singleton<GameControl>
 	/// </summary>
 	IEnumerator Start () {
 
-		GameData gameData = Singleton<GameData>.Instance;
-
         UpdateLocalization();
 
 		SoundManager.PlayBGM("Gameplay" + GameOption.OptionBGMID);
