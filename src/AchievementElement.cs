@@ -6,8 +6,8 @@ public class AchievementElement : MonoBehaviour
 	[SerializeField] private UISprite bg = null;
 	[SerializeField] private UISprite stars = null;
 
-	[SerializeField] private Color cUnachieve = (Color)new Color32(0xFF,0xC0,0x40,0xFF);
-	[SerializeField] private Color cAchieved = (Color)new Color32(0x40,0xC0,0x80,0xFF);
+	[SerializeField] private Color cUnachieve = new Color32(0xFF,0xC0,0x40,0xFF);
+	[SerializeField] private Color cAchieved = new Color32(0x40,0xC0,0x80,0xFF);
 
 	[SerializeField] private LocalizationKey LCK_AchievementText = null;
 	[SerializeField] private LocalizationKey LCK_Cleared = null;

@@ -23,14 +23,14 @@ public class AchievementList : MonoBehaviour
 	/// </summary>
 	void RefreshData()
 	{
-		var achievementAttribute = GameData.Instance.achievementData;
+		var achievementData = GameData.Instance.achievementData;
 		achievementSet = new List<AchievementSet>();
 		achievementList = new List<AchievementElement>();
 
 		// Destroy is deferred, so the old children are still present until the end of this frame.
 		foreach (Transform t in uiTable.transform) { Destroy(t.gameObject); }
 
-		foreach(AchievementHeaderProperty header in achievementAttribute.headerProperty)
+		foreach(AchievementHeaderProperty header in achievementData.headerProperty)
 		{
 			var _set = InstantiateAsChild(group.gameObject, uiTable.transform,Vector3.zero,Quaternion.identity);
 			// Assigning transform.parent keeps the world scale, so the local scale is reset to
@@ -62,7 +62,7 @@ public class AchievementList : MonoBehaviour
 		if(achievementList.Count == 0) return;
 
 		foreach(var set in achievementSet) set.Refresh();
-		foreach(var list in achievementList) list.Refresh();
+		foreach(var element in achievementList) element.Refresh();
 	}
 
 	public void UpdateLocalization()
@@ -71,7 +71,7 @@ public class AchievementList : MonoBehaviour
 		if(achievementList.Count == 0) return;
 		
 		foreach(var set in achievementSet) set.UpdateLocalization();
-		foreach(var list in achievementList) list.UpdateLocalization();
+		foreach(var element in achievementList) element.UpdateLocalization();
 	}
 
 	/// <summary>

@@ -620,12 +620,12 @@ public class AchievementManager : MonoBehaviour {
                 // This stage is driven only by the "EscapeSawblade" entry in tag. With a null tag
                 // or no such key, its status is not touched and no tier is checked.
                 if (tag != null && tag.ContainsKey("EscapeSawblade")) {
-                    int esgreen = gameData.GetStatus("StageDeepForest", 0);
+                    int esdeepforest = gameData.GetStatus("StageDeepForest", 0);
                     // The value stored in tag must be a boxed int. Casting a boxed value of
                     // another type, such as long or float, to int throws InvalidCastException.
-                    if ((int) tag["EscapeSawblade"] > esgreen) esgreen = (int) tag["EscapeSawblade"];
-                    gameData.SetStatus("StageDeepForest", esgreen);
-                    if (esgreen >= STAGE_DEEPFOREST1 && !gameData.GetAchievement("StageDeepForest1", false)) {
+                    if ((int) tag["EscapeSawblade"] > esdeepforest) esdeepforest = (int) tag["EscapeSawblade"];
+                    gameData.SetStatus("StageDeepForest", esdeepforest);
+                    if (esdeepforest >= STAGE_DEEPFOREST1 && !gameData.GetAchievement("StageDeepForest1", false)) {
                         unlockPlane = true;
                         
                         gameData.SetAchievement("StageDeepForest1", true);            
@@ -634,7 +634,7 @@ public class AchievementManager : MonoBehaviour {
 
                         Singleton<GameAnalyticsManager>.Instance.PlayerAchievements( "StageDeepForest", 1 ); 
                     }    
-                    if (esgreen >= STAGE_DEEPFOREST2 && !gameData.GetAchievement("StageDeepForest2", false)) {
+                    if (esdeepforest >= STAGE_DEEPFOREST2 && !gameData.GetAchievement("StageDeepForest2", false)) {
                         unlockPlane = true;
                         
                         gameData.SetAchievement("StageDeepForest2", true);            
@@ -643,7 +643,7 @@ public class AchievementManager : MonoBehaviour {
 
                         Singleton<GameAnalyticsManager>.Instance.PlayerAchievements( "StageDeepForest", 2 ); 
                     }    
-                    if (esgreen >= STAGE_DEEPFOREST3 && !gameData.GetAchievement("StageDeepForest3", false)) {
+                    if (esdeepforest >= STAGE_DEEPFOREST3 && !gameData.GetAchievement("StageDeepForest3", false)) {
                         unlockPlane = true;
                                     
                         gameData.SetAchievement("StageDeepForest3", true);            

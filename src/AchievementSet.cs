@@ -23,13 +23,13 @@ public class AchievementSet : MonoBehaviour {
     /// 01:02:05.
     /// </summary>
     public void Refresh() {
-        int num = Singleton<GameData>.Instance.GetStatus(achievementHeaderPorperty.headerStatus, 0);
+        int progress = Singleton<GameData>.Instance.GetStatus(achievementHeaderPorperty.headerStatus, 0);
 
         if (achievementHeaderPorperty.stringFomat == "TimeSpan") {
-            progressFormat = new System.TimeSpan(0, 0, num).ToString();
+            progressFormat = new System.TimeSpan(0, 0, progress).ToString();
         } else
         {
-            progressFormat = num.ToString();
+            progressFormat = progress.ToString();
         }
 
         UpdateLocalization();

@@ -50,15 +50,15 @@ public class GameData : Singleton<GameData> {
 			PlayerPrefs.DeleteAll();
 			ObscuredPrefs.preservePlayerPrefs = true;
 
-			string parsedJson = LitJson.JsonMapper.ToJson(sourceData.UnObscured());
-			ObscuredPrefs.SetString("PlayerData", parsedJson);
+			string convertedJson = LitJson.JsonMapper.ToJson(sourceData.UnObscured());
+			ObscuredPrefs.SetString("PlayerData", convertedJson);
 			ObscuredPrefs.Save();
 		} 
 		
 		ObscuredPrefs.preservePlayerPrefs = true;
-		string json2 = ObscuredPrefs.GetString("PlayerData");
-		if (string.IsNullOrEmpty(json2) == false) {
-			UnobscuredPlayerData data = LitJson.JsonMapper.ToObject<UnobscuredPlayerData>(json2);
+		string savedJson = ObscuredPrefs.GetString("PlayerData");
+		if (string.IsNullOrEmpty(savedJson) == false) {
+			UnobscuredPlayerData data = LitJson.JsonMapper.ToObject<UnobscuredPlayerData>(savedJson);
 			this.playerData = data.Obscured();
 		} else {
 			this.playerData = new UnobscuredPlayerData().Obscured();
@@ -103,18 +103,18 @@ public class GameData : Singleton<GameData> {
 	/// 1. Before yesterday.
 	/// DailyLogin = 1,
 	/// Coins + 1,
-	/// Last online timestamp = Seconds.Now(); 
+	/// Last online timestamp = TimeStamp.Now; 
 	/// 2. Yesterday online.
 	/// DailyLogin++,
 	/// Coins + 1,
-	/// Last online timestamp = Second.Now();
+	/// Last online timestamp = TimeStamp.Now;
 	/// 3. Today online already.
 	/// DailyLogin not change
 	/// Coins not change,
-	/// Last online timestamp = Second.Now();
+	/// Last online timestamp = TimeStamp.Now;
 	/// 4. First online.
 	/// DailyLogin = 1,
-	/// Last online timestamp = Second.Now();
+	/// Last online timestamp = TimeStamp.Now;
 	/// </summary>
 	public void CheckLogin() {
 		long lastOnlineTimestamp = this.GetLoginTimestamp();

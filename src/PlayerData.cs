@@ -70,7 +70,7 @@ public class PlayerData {
 	}
 
 	public UnobscuredPlayerData UnObscured() {
-		var obscuredData = new UnobscuredPlayerData() {
+		var unobscuredData = new UnobscuredPlayerData() {
 			PlaneID = this.PlaneID, 
 			WorldID = this.WorldID,
 			Coins = this.Coins,
@@ -82,7 +82,7 @@ public class PlayerData {
 			LastLoginTimestamp = this.LastLoginTimestamp,
 		};
 		
-		return obscuredData;
+		return unobscuredData;
 	}
 
 

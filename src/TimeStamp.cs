@@ -14,7 +14,7 @@ public class TimeStamp {
         {
             var ret = DateTime.Now.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
             // A tick is 100 ns, so 10,000,000 ticks make one second.
-            ret /= 10000000; //Convert windows ticks to seconds
+            ret /= TimeSpan.TicksPerSecond; //Convert windows ticks to seconds
             return ret;
         }
     }
@@ -24,7 +24,7 @@ public class TimeStamp {
         get
         {
             var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
-            ret /= 10000000; //Convert windows ticks to seconds
+            ret /= TimeSpan.TicksPerSecond; //Convert windows ticks to seconds
             return ret;
         }
     }
@@ -34,7 +34,7 @@ public class TimeStamp {
         get
         {
             var ret = DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
-            ret /= 10000000; //Convert windows ticks to seconds
+            ret /= TimeSpan.TicksPerSecond; //Convert windows ticks to seconds
             return ret;
         }
     }
@@ -43,7 +43,7 @@ public class TimeStamp {
         get
         {
             var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
-            ret /= 10000000; //Convert windows ticks to seconds
+            ret /= TimeSpan.TicksPerSecond; //Convert windows ticks to seconds
             // Adds a fixed 86400 s (24 h) to today's local midnight.
             ret += 86400;
             return ret;
@@ -55,7 +55,7 @@ public class TimeStamp {
         get
         {
             var ret = DateTime.Today.Ticks - DateTime.Parse("01/01/1970 00:00:00", CultureInfo.InvariantCulture).Ticks;
-            ret /= 10000000; //Convert windows ticks to seconds
+            ret /= TimeSpan.TicksPerSecond; //Convert windows ticks to seconds
             // Subtracts a fixed 86400 s (24 h) from today's local midnight.
             ret -= 86400;
             return ret;
