@@ -19,21 +19,21 @@ public class FinishFireworks : MonoBehaviour {
 	
 	IEnumerator FireworkUpdate()
 	{
-		int fc = 0;
-		while(fc < fireworkCount)
+		int spawned = 0;
+		while(spawned < fireworkCount)
 		{
 			// Passes Length-1 as the upper bound, so the valid index range depends on whether
 			// RandomRange treats its max as inclusive.
-			int r = JalnovexTools.RandomRange(0, fireworkList.Length-1);
-			float t = UnityEngine.Random.Range(minTime, maxTime);
+			int index = JalnovexTools.RandomRange(0, fireworkList.Length-1);
+			float delay = UnityEngine.Random.Range(minTime, maxTime);
 			// Picks a horizontal spawn offset between -orthographicSize and +orthographicSize;
 			// with size 5 that is -5 to 5.
-			float v = UnityEngine.Random.Range(-Camera.main.orthographicSize, Camera.main.orthographicSize);
+			float x = UnityEngine.Random.Range(-Camera.main.orthographicSize, Camera.main.orthographicSize);
 			// Fireworks spawn at the bottom edge of the orthographic camera view.
-			Vector3 p = new Vector3(v, -Camera.main.orthographicSize, 0);
-			Instantiate(fireworkList[r], p, Quaternion.identity);
-			fc++;
-			yield return new WaitForSeconds(t);
+			Vector3 position = new Vector3(x, -Camera.main.orthographicSize, 0);
+			Instantiate(fireworkList[index], position, Quaternion.identity);
+			spawned++;
+			yield return new WaitForSeconds(delay);
 		}
 		
 		// Runs only after every firework has spawned, so it sees a callback assigned after Show

@@ -273,8 +273,8 @@ public class GameManager : MonoBehaviour
 			Singleton<GameData>.Instance.AddWorld(unlock);
 			
 			//unlock world notice
-			string ct = Singleton<GameData>.Instance.GetWorld(unlock).worldNameKey;
-			GameUI<GameUIAchievementPopup>.Instance.SetUnlockWorld(ct);
+			string nextWorldNameKey = Singleton<GameData>.Instance.GetWorld(unlock).worldNameKey;
+			GameUI<GameUIAchievementPopup>.Instance.SetUnlockWorld(nextWorldNameKey);
 			
 			Singleton<GameAnalyticsManager>.Instance.PlayerWorldUnlocked(Singleton<GameData>.Instance.GetWorld(unlock),"Play");
 		}
@@ -442,9 +442,9 @@ public class GameManager : MonoBehaviour
 	
 	public GameObject InstantiateAsChild(GameObject instant, Transform parent, Vector3 position, Quaternion quaternion)
 	{
-		GameObject eObj = Instantiate(instant, position, quaternion) as GameObject;
+		GameObject clone = Instantiate(instant, position, quaternion) as GameObject;
 		// Sets parent after instantiating, so the given position stays in world space.
-		eObj.transform.parent = parent.transform;
-		return eObj;
+		clone.transform.parent = parent.transform;
+		return clone;
 	}
 }

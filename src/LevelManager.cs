@@ -32,9 +32,9 @@ public class LevelManager : MonoBehaviour {
 
 		// Order matters: every layer resets first, finite layers then drop their next layer, and
 		// UpdateBlocks(0) places blocks without moving them.
-		foreach(SceneryLayer a in scenery) a.Restart();
-		foreach(SceneryLayer a in scenery) if(!a.isInfinite) a.DisableNextLayer();
-		foreach (SceneryLayer a in scenery) a.UpdateBlocks(0);
+		foreach(SceneryLayer layer in scenery) layer.Restart();
+		foreach(SceneryLayer layer in scenery) if(!layer.isInfinite) layer.DisableNextLayer();
+		foreach (SceneryLayer layer in scenery) layer.UpdateBlocks(0);
 	}
 
 	/// <summary>
@@ -42,7 +42,7 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	public void MoveSceneryLayer(float distance, bool isBackward){
 		if(isBackward) totalDistance -= distance; else totalDistance += distance;
-		foreach(SceneryLayer a in scenery) a.MoveBlock(distance);
+		foreach(SceneryLayer layer in scenery) layer.MoveBlock(distance);
 	}
 
     void Update()
@@ -59,7 +59,7 @@ public class LevelManager : MonoBehaviour {
         
         if(!isTrackingPlayer)	return;
 
-        foreach(SceneryLayer a in scenery)	a.UpdateBlocks(speed);
+        foreach(SceneryLayer layer in scenery)	layer.UpdateBlocks(speed);
 
 		Vector3 pLayerSmoke		= gameManager.layerSmoke.position;
 		pLayerSmoke.x			= totalDistance;

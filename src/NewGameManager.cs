@@ -258,9 +258,9 @@ public class NewGameManager : Singleton<NewGameManager> {
     {
         int planeID = (int)Singleton<GameData>.Instance.playerData.PlaneID;
         // The last matching entry wins; with no match, planeProperty keeps its previous value.
-        foreach (PlaneProperty a in Singleton<GameData>.Instance.planeData.planeProperty)
+        foreach (PlaneProperty plane in Singleton<GameData>.Instance.planeData.planeProperty)
         {
-            if (a.planeID == planeID) planeProperty = a;
+            if (plane.planeID == planeID) planeProperty = plane;
         }
     }
 
@@ -307,8 +307,7 @@ public class NewGameManager : Singleton<NewGameManager> {
         
         AchievementManager.Instance.UpdateBuy(num);
 
-		PlayerData		playerData = Singleton<GameData>.Instance.playerData;
-		playerData.Coins = playerData.Coins - num;
+		Singleton<GameData>.Instance.playerData.Coins -= num;
         
 		Singleton<GameData>.Instance.Save();
 	}
@@ -319,10 +318,9 @@ public class NewGameManager : Singleton<NewGameManager> {
 	/// </summary>
 	public void CollectCoin () {    
         ((Instantiate(coinEffect.gameObject, player.transform.position, Quaternion.identity) as GameObject).GetComponent<CoinEffect>()).Set(levelData.coinCollectRate);  
-        coinscollected = coinscollected + levelData.coinCollectRate;
+        coinscollected += levelData.coinCollectRate;
 
-		PlayerData playerData = Singleton<GameData>.Instance.playerData;
-		playerData.Coins = playerData.Coins + levelData.coinCollectRate;
+		Singleton<GameData>.Instance.playerData.Coins += levelData.coinCollectRate;
         
 		Singleton<GameData>.Instance.Save();
 	}
@@ -346,8 +344,8 @@ public class NewGameManager : Singleton<NewGameManager> {
     }
 
 	public void OnPlayerCrash(){
-        GameObject instantiate = InstantiateAsChild(planeProperty.explodeEffect, layerSmoke, player.transform.position, player.transform.rotation);
-        Destroy(instantiate, 2.0f);
+        GameObject explosion = InstantiateAsChild(planeProperty.explodeEffect, layerSmoke, player.transform.position, player.transform.rotation);
+        Destroy(explosion, 2.0f);
 
         isGameOver          = true;
 
@@ -496,11 +494,11 @@ public class NewGameManager : Singleton<NewGameManager> {
     /// </summary>
     private IEnumerator DelayAction(float time, System.Action action)
     {
-        float cd = 0;
+        float elapsed = 0;
 
-        while (cd < time)
+        while (elapsed < time)
         {
-            cd += Time.unscaledDeltaTime;
+            elapsed += Time.unscaledDeltaTime;
             yield return new WaitForEndOfFrame();
         }
 
@@ -520,13 +518,13 @@ public class NewGameManager : Singleton<NewGameManager> {
     /// </summary>
     private GameObject InstantiateAsChild(GameObject instant, Transform parent, Vector3 position, Quaternion quaternion)
    {
-        GameObject instantiate = Instantiate(instant) as GameObject;
+        GameObject clone = Instantiate(instant) as GameObject;
 
-        instantiate.transform.parent = parent.transform;
-        instantiate.transform.localPosition = position;
-        instantiate.transform.localRotation = quaternion;
-        instantiate.transform.localScale = Vector3.one;
+        clone.transform.parent = parent.transform;
+        clone.transform.localPosition = position;
+        clone.transform.localRotation = quaternion;
+        clone.transform.localScale = Vector3.one;
 
-        return instantiate;
+        return clone;
 	}
 }

@@ -79,14 +79,14 @@ public class ObstracleBlink : MonoBehaviour {
 
     public void Fade()
     {
-        foreach (SpriteRenderer go in sprite)
+        foreach (SpriteRenderer spriteRenderer in sprite)
         {
-            go.color = new Color(go.color.r, go.color.g, go.color.b, 1f);
+            spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 1f);
         }
 
-        foreach (Collider2D go in collider)
+        foreach (Collider2D col in collider)
         {
-            go.enabled = true;
+            col.enabled = true;
         }
         // Switches back to 0.3 alpha with colliders off halfway to the next Fade.
         Invoke("UnFade", speed / 2);
@@ -94,14 +94,14 @@ public class ObstracleBlink : MonoBehaviour {
 
     public void UnFade()
     {
-        foreach (SpriteRenderer go in sprite)
+        foreach (SpriteRenderer spriteRenderer in sprite)
         {
-            go.color = new Color(go.color.r, go.color.g, go.color.b, 0.3f);
+            spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 0.3f);
         }
 
-        foreach (Collider2D go in collider)
+        foreach (Collider2D col in collider)
         {
-            go.enabled = false;
+            col.enabled = false;
         }
     }
 }

@@ -12,13 +12,13 @@ public class ObstracleMove : MonoBehaviour
     float time;
     float timeFactor;
 
-    Vector2 curPosition;
+    Vector2 startPosition;
 
     bool reverse;
 
     void Start()
     {
-        curPosition = transform.localPosition;
+        startPosition = transform.localPosition;
     }
 
 	void Update ()
@@ -28,7 +28,7 @@ public class ObstracleMove : MonoBehaviour
             time += Time.deltaTime;
             timeFactor = Mathf.Clamp01(time / speed);
             // Assigning a Vector2 sets local z to 0.
-            transform.localPosition = Vector2.Lerp(curPosition, curPosition + toPosition, timeFactor);
+            transform.localPosition = Vector2.Lerp(startPosition, startPosition + toPosition, timeFactor);
             if (timeFactor == 1)
             {
                 reverse = true;
@@ -37,7 +37,7 @@ public class ObstracleMove : MonoBehaviour
         {
             time -= Time.deltaTime;
             timeFactor = Mathf.Clamp01(time / speed);
-            transform.localPosition = Vector2.Lerp(curPosition, curPosition + toPosition, timeFactor);
+            transform.localPosition = Vector2.Lerp(startPosition, startPosition + toPosition, timeFactor);
             if (timeFactor == 0)
             {
                 reverse = false;

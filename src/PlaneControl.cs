@@ -17,10 +17,10 @@ public class PlaneControl : MonoBehaviour
     private NewGameManager gameManager;
     private SoundManager soundManager;
     private Quaternion velocityQuaternion = Quaternion.identity;
-    private Collider2D[] tempcol = new Collider2D[1];
+    private Collider2D[] runwayHits = new Collider2D[1];
     private float velocityDegree;
     private float aeroDrag;
-    private float gravityLerp;
+    private float fallGravity;
     private float lagTime;
 
     public float pullForce = 600f;
@@ -101,7 +101,7 @@ public class PlaneControl : MonoBehaviour
         rigidbody2D.velocity = transform.right * (dashForce / 10f);
         // Clearing these makes the next fall start with no built-up gravity or rotation lag.
         lagTime = 0f;
-        gravityLerp = 0f;
+        fallGravity = 0f;
         isDead = false;
         // Stopping first makes a second resurrection restart the full invisibleTime window instead
         // of running two overlapping ones.
@@ -120,13 +120,13 @@ public class PlaneControl : MonoBehaviour
 
     bool IsPlayerOffscreen()
     {
-        float screenVertical = -Camera.main.orthographicSize;
-        float screenHorizontal = Camera.main.orthographicSize;
+        float screenBottom = -Camera.main.orthographicSize;
+        float screenTop = Camera.main.orthographicSize;
         // Bounds are ±orthographicSize around y 0 and ignore the camera position. The plane counts
         // as off screen only once it is playerSize past the edge, e.g. size 5 gives y > 5.5 or y <
         // -5.5.
-        return ((transform.position.y - playerSize > screenHorizontal) ||
-            (transform.position.y + playerSize < screenVertical));
+        return ((transform.position.y - playerSize > screenTop) ||
+            (transform.position.y + playerSize < screenBottom));
     }
 
     void OnTriggerEnter2D(Collider2D other)
@@ -202,13 +202,13 @@ public class PlaneControl : MonoBehaviour
     void Fly()
     {
         lagTime = 0f;
-        gravityLerp = 0f;
+        fallGravity = 0f;
         // Velocity is zeroed every held step, so the speed while climbing comes only from this
         // step's force.
         rigidbody2D.velocity = Vector2.zero;
         // A probe 0.4 below the plane detects the runway. There the plane is pushed straight right
         // and kept level. In the air it is pushed along its nose and pitched up.
-        if (Physics2D.OverlapCircleNonAlloc(transform.position + Vector3.down * 0.4f, 0.1f, tempcol, runwayMask.value) == 0)
+        if (Physics2D.OverlapCircleNonAlloc(transform.position + Vector3.down * 0.4f, 0.1f, runwayHits, runwayMask.value) == 0)
         {
             // Multiplying by 60 makes the factor 1 at a 1/60 s step. At a 0.02 s step it is 1.2.
             rigidbody2D.AddForce(transform.right * dashForce * Time.deltaTime * 60);
@@ -227,13 +227,13 @@ public class PlaneControl : MonoBehaviour
         lagTime += Time.deltaTime / 2f;
         // The clamp bounds each increment, not the total. Gravity keeps growing by about
         // gravityForce per second, e.g. 256 × 0.02 = 5.12 per step.
-        gravityLerp += Mathf.Clamp(Time.deltaTime * gravityForce, 0, gravityForce);
+        fallGravity += Mathf.Clamp(Time.deltaTime * gravityForce, 0, gravityForce);
         velocityDegree = Mathf.Atan2(rigidbody2D.velocity.y, rigidbody2D.velocity.x) * Mathf.Rad2Deg;
         velocityQuaternion = Quaternion.AngleAxis(velocityDegree, Vector3.forward);
         transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.RotateTowards(transform.rotation, velocityQuaternion, 360), lagTime);
-        rigidbody2D.AddForce(-Vector2.up * gravityLerp * Time.deltaTime);
+        rigidbody2D.AddForce(-Vector2.up * fallGravity * Time.deltaTime);
 
-        if (Physics2D.OverlapCircleNonAlloc(transform.position + Vector3.down * 1f, 0.1f, tempcol, runwayMask.value) == 0)
+        if (Physics2D.OverlapCircleNonAlloc(transform.position + Vector3.down * 1f, 0.1f, runwayHits, runwayMask.value) == 0)
         {
             // Drag is the sine of the pitch. Nose up pushes left and nose down pushes right. This
             // is skipped within 1 unit above the runway.

@@ -7,7 +7,7 @@ public class PlaneParticles : MonoBehaviour
     bool init = false;
     Vector3 rootSmokePosition;
     Vector3 rootPlayerPosition;
-    Transform playerPosition;
+    Transform playerTransform;
 
     private delegate void UpdateAction();
     private UpdateAction updateAction;
@@ -22,22 +22,22 @@ public class PlaneParticles : MonoBehaviour
     void UpdateToLayer()
     {
         // Keeps its own x and follows the player's height plus the smoke layer offset.
-        transform.position = new Vector3(transform.position.x, playerPosition.position.y + rootSmokePosition.y, 0);
-        transform.rotation = playerPosition.rotation;
+        transform.position = new Vector3(transform.position.x, playerTransform.position.y + rootSmokePosition.y, 0);
+        transform.rotation = playerTransform.rotation;
     }
 
     void UpdateToPlayer()
     {
         // Writes the player's world position into localPosition. The two match only when the
         // parent has no offset.
-        transform.localPosition = playerPosition.position;
-        transform.rotation = playerPosition.rotation;
+        transform.localPosition = playerTransform.position;
+        transform.rotation = playerTransform.rotation;
     }
 
     void Init()
     {
         NewGameManager gameManager = Singleton<NewGameManager>.Instance;
-        playerPosition = gameManager.player.transform;
+        playerTransform = gameManager.player.transform;
         rootPlayerPosition = gameManager.layerPlayer.localPosition;
         rootSmokePosition = gameManager.layerSmoke.localPosition;
         transform.position = new Vector3(
