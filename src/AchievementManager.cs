@@ -165,7 +165,7 @@ public class AchievementManager : MonoBehaviour {
         gameData = Singleton<GameData>.Instance;
         // Must be read before any AddStar call below. If it were read afterwards, CheckUnlock
         // would see no star gain and would not announce newly reached planes.
-        oldPlayerStar = (int) gameData.playerData.Stars;
+        oldPlayerStar = gameData.playerData.Stars;
         
         // TotalFlown accumulates the run's bestlong value, not bestfly.
         int totalFly = gameData.GetStatus("TotalFlown", 0);
@@ -851,7 +851,7 @@ public class AchievementManager : MonoBehaviour {
         gameData = Singleton<GameData>.Instance;
         // Snapshot taken before AddStar, so CheckUnlock can detect a threshold crossed by this
         // purchase.
-        oldPlayerStar = (int) gameData.playerData.Stars;
+        oldPlayerStar = gameData.playerData.Stars;
         
         // A running sum. A coins value of 0 leaves it unchanged but still re-checks tiers that are
         // not yet awarded.
@@ -899,7 +899,7 @@ public class AchievementManager : MonoBehaviour {
 
         gameData = Singleton<GameData>.Instance;
         // Must come before AddStar for the same reason as in UpdateResult.
-        oldPlayerStar = (int) gameData.playerData.Stars;
+        oldPlayerStar = gameData.playerData.Stars;
         
         int takeoffs = gameData.GetStatus("TakeOffs", 0);
         takeoffs += count;
@@ -945,7 +945,7 @@ public class AchievementManager : MonoBehaviour {
 
         gameData = Singleton<GameData>.Instance;
         // Captured before any star is added, so CheckUnlock sees the gain from login tiers.
-        oldPlayerStar = (int) gameData.playerData.Stars;
+        oldPlayerStar = gameData.playerData.Stars;
         
         int dailylogin = gameData.GetStatus("DailyLogin", 0);                
         if (dailylogin >= DAILYLOGIN1 && !gameData.GetAchievement("DailyLogin1", false)) {
@@ -986,7 +986,7 @@ public class AchievementManager : MonoBehaviour {
     /// </summary>
     private void CheckUnlock() {
         gameData = Singleton<GameData>.Instance;
-        int playerStar = (int) gameData.playerData.Stars;        
+        int playerStar = gameData.playerData.Stars;        
         bool notifyUnlock = false;
         
         foreach (PlaneProperty planeInfo in gameData.planeData.planeProperty) {
@@ -1008,7 +1008,7 @@ public class AchievementManager : MonoBehaviour {
 
             // Checked independently of the interval above. Every plane within the current star
             // count that the player does not own yet is added and reported to analytics.
-            if ((int) gameData.playerData.Stars >= planeInfo.unlockStars && !gameData.ContainPlane(planeInfo.planeID)) {
+            if (gameData.playerData.Stars >= planeInfo.unlockStars && !gameData.ContainPlane(planeInfo.planeID)) {
                 notifyUnlock = true;
                 gameData.AddPlane(planeInfo.planeID);                                   
                 // Saved per plane as soon as it is granted.

@@ -287,7 +287,7 @@ public class GameData : Singleton<GameData> {
 	}
 
 	public long GetLoginTimestamp() {
-		return (int) this.playerData.LastLoginTimestamp; 
+		return this.playerData.LastLoginTimestamp; 
 	}
 
 	public void SetLoginTimestamp(int timestamp) {

@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
 		CheckPlayerCleared();
 
 		levelManager.Restart ();
-		SetPlane((int)Singleton<GameData>.Instance.playerData.PlaneID);
+		SetPlane(Singleton<GameData>.Instance.playerData.PlaneID);
 		
 		Singleton<GameData>.Instance.IsGameLoaded = true;
 	}

@@ -51,8 +51,8 @@ public class GameUIAchievementPopup : MonoBehaviour {
         Animate();
     }
 
-    public void SetUnlockPlane(string words, int str) {
-        unlockplane.Enqueue(new AchievementPopupAttribute() { key = words, star = str });
+    public void SetUnlockPlane(string words, int starAmount) {
+        unlockplane.Enqueue(new AchievementPopupAttribute() { key = words, star = starAmount });
 
         Animate();
     }

@@ -34,12 +34,12 @@ public class GameUIBackground : MonoBehaviour {
     /// the loop is skipped and the target alpha is set at once.
     /// </summary>
     IEnumerator BackgroundFadeEffect(float alpha) {
-        float cd = 0;
+        float elapsed = 0;
         float oldalpha = sprite.alpha;
 
-        while (cd < duration) {
-            cd += Time.unscaledDeltaTime;
-            float factor = Mathf.Clamp01(cd / duration);
+        while (elapsed < duration) {
+            elapsed += Time.unscaledDeltaTime;
+            float factor = Mathf.Clamp01(elapsed / duration);
 
             sprite.alpha = Mathf.Lerp(oldalpha, alpha, factor);
 

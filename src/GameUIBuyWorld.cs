@@ -95,9 +95,8 @@ public class GameUIBuyWorld : MonoBehaviour
 		if (GameUIManager.IsAnimating)
 			return;
 
-		// Coins is cast to int before comparing; with too few coins the player is routed to the
-		// coin store instead of buying.
-		if ((int)Singleton<GameData>.Instance.playerData.Coins >= worldBuy.unlockCoins)
+		// With too few coins the player is routed to the coin store instead of buying.
+		if (Singleton<GameData>.Instance.playerData.Coins >= worldBuy.unlockCoins)
 		{
 			SoundManager.PlaySFX("Accept");
 			Singleton<GameControl>.Instance.WorldBuyButton(worldBuy);

@@ -122,7 +122,7 @@ public class GameUIContinue : MonoBehaviour
 		// store path does not restart it here.
 		StopCoroutine("CoroutineContinueCounter");
 
-		if ((int)Singleton<GameData>.Instance.playerData.Coins >= Singleton<NewGameManager>.Instance.GetNextResurrectPrice)
+		if (Singleton<GameData>.Instance.playerData.Coins >= Singleton<NewGameManager>.Instance.GetNextResurrectPrice)
 		{
 			Singleton<GameControl>.Instance.Resurrect();
 			SoundManager.PlaySFX("Accept");

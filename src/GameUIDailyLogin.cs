@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Daily login reward panel; num is the reward shown as text.
+/// Daily login reward panel; coins is the reward shown as text.
 /// </summary>
 public class GameUIDailyLogin : MonoBehaviour
 {
@@ -37,7 +37,7 @@ public class GameUIDailyLogin : MonoBehaviour
 	/// <summary>
 	/// A callback passed while another animation plays is discarded along with the call.
 	/// </summary>
-	public void Show(int num, System.Action callback = null)
+	public void Show(int coins, System.Action callback = null)
 	{
 		if (isAnimate)
 			return;
@@ -45,7 +45,7 @@ public class GameUIDailyLogin : MonoBehaviour
 			return;
 		isAnimate = true;
 
-		coin.text = num.ToString();
+		coin.text = coins.ToString();
 		animationCallback = callback;
 
 		GameUIManager.Show("DailyLogin");

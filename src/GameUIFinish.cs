@@ -41,22 +41,22 @@ public class GameUIFinish : MonoBehaviour
 
 		animationCallback = callback;
 
-		string s = string.Empty;
+		string worldNames = string.Empty;
 		// Joins the localized names of unlocked worlds with " , ", e.g. two worlds give "A , B";
 		// an empty list yields an empty string.
 		for (int i = 0; i < worldProperty.unlockNextWorldID.Length; ++i)
 		{
-			string wn = Singleton<GameData>.Instance.GetWorld(worldProperty.unlockNextWorldID[i]).worldNameKey;
-			s += GarnoviaLocalization.Get(wn);
+			string worldNameKey = Singleton<GameData>.Instance.GetWorld(worldProperty.unlockNextWorldID[i]).worldNameKey;
+			worldNames += GarnoviaLocalization.Get(worldNameKey);
 			if (i != worldProperty.unlockNextWorldID.Length - 1)
 			{
-				s += " , ";
+				worldNames += " , ";
 			}
 		}
 
 		// Re-enabled on every show because a share in progress disables it.
 		buttonFacebook.isEnabled = true;
-		LCK_Description.Set("FINISH_DESCRIPTION", s); 
+		LCK_Description.Set("FINISH_DESCRIPTION", worldNames); 
 
 		GameUIManager.Show ("Finish");
 		GameUIManager.StartAnimate ();

@@ -169,8 +169,6 @@ public class GameUIGetCoins : MonoBehaviour
 		// version state.
 		bool isConnectedToInternet = NetworkAbility.isNetworkAvailable;
 		bool isLatest = VersionControl.isLatest;
-		
-		var gameData = Singleton<GameData>.Instance;
 
 		// The free-coin offer depends only on a cached video ad, not on network or version checks.
 		if (JalnovexChartboost.Instance.isCacheVideoAds)

@@ -31,7 +31,7 @@ public class GameUIResult : MonoBehaviour
         animationCallback = callback;
         LCK_Distance.Set("RESULT_DISTANCE", distance.ToString());
         // Both values are passed as text arguments to the localized format strings.
-        LCK_BestDistance.Set("RESULT_BESTDISTANCE", bestdistance.ToString()); ;
+        LCK_BestDistance.Set("RESULT_BESTDISTANCE", bestdistance.ToString());
 
         // Re-enabled on each Show in case an earlier share left the button disabled.
         buttonFacebook.isEnabled = true;

@@ -22,7 +22,7 @@ public class GameUIStars : MonoBehaviour {
 		GameUIManager.Show("Stars");
 		GameUIManager.StartAnimate();
 		// The label is filled before the show animation so it never slides in with a stale count.
-		UpdateCoins();
+		UpdateStars();
 		anim.SetTrigger("ShowStars");
 	}
 
@@ -47,7 +47,7 @@ public class GameUIStars : MonoBehaviour {
 	}
 	
 
-    public void UpdateCoins()
+    public void UpdateStars()
     {
         labelStar.text = Singleton<GameData>.Instance.playerData.Stars.ToString();
     }

@@ -116,7 +116,7 @@ public class NewGameManager : Singleton<NewGameManager> {
 		// the rest of this frame.
 		DestroyChild(layerLevel);
 
-        worldProperty           = gameData.GetWorld((int)gameData.playerData.WorldID);
+        worldProperty           = gameData.GetWorld(gameData.playerData.WorldID);
 		levelData				= InstantiateAsChild(worldProperty.levelData.gameObject, layerLevel, Vector3.zero, Quaternion.identity).GetComponent<LevelData>();
 	}
 
@@ -256,7 +256,7 @@ public class NewGameManager : Singleton<NewGameManager> {
 
     public void SetPlane()
     {
-        int planeID = (int)Singleton<GameData>.Instance.playerData.PlaneID;
+        int planeID = Singleton<GameData>.Instance.playerData.PlaneID;
         // The last matching entry wins; with no match, planeProperty keeps its previous value.
         foreach (PlaneProperty plane in Singleton<GameData>.Instance.planeData.planeProperty)
         {

@@ -76,7 +76,7 @@ public class PlaneSelectorElement : MonoBehaviour {
 		
 		// Only owned planes can be chosen; clicks on locked ones do nothing.
 		if (gd.ContainPlane(planeProperty.planeID) == true) {
-			gd.playerData.PlaneID = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)planeProperty.planeID;
+			gd.playerData.PlaneID = planeProperty.planeID;
 			Singleton<NewGameManager>.Instance.SetPlane();
 			
 			gd.Save();

@@ -27,14 +27,14 @@ public class PlaneUnlockElement : MonoBehaviour {
 	}
     	
 	public void Refresh() {
-		bool isNetwork = NetworkAbility.isNetworkAvailable;
-		bool isMarket = VersionControl.isLatest;
+		bool isConnectedToInternet = NetworkAbility.isNetworkAvailable;
+		bool isLatest = VersionControl.isLatest;
 		
 		// Ownership is checked first, so a bought pack stays disabled even when offline.
 		if (Singleton<GameData>.Instance.GetAchievement("AllPlanes", false) == true) {
 			buyButton.isEnabled = false;
 			widget.SetActive(true);
-		} else if (JalnovexAndroidIAP.IsItemAvailable("allplane") && isNetwork && isMarket) {
+		} else if (JalnovexAndroidIAP.IsItemAvailable("allplane") && isConnectedToInternet && isLatest) {
 			buyButton.isEnabled = true;
 			widget.SetActive(false);
 		} else {

@@ -85,7 +85,7 @@ public class WorldSelectorElement : MonoBehaviour {
 		// Selecting resets the running game with the new world and mode, then saves; locked worlds
 		// ignore the click.
 		if (gd.ContainWorld(worldProperty.worldID) == true) {
-			gd.playerData.WorldID = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)worldProperty.worldID;
+			gd.playerData.WorldID = worldProperty.worldID;
 			Singleton<NewGameManager>.Instance.SetWorld();
 			Singleton<NewGameManager>.Instance.SetGameMode();
 			Singleton<NewGameManager>.Instance.ResetGame();
@@ -107,8 +107,6 @@ public class WorldSelectorElement : MonoBehaviour {
 	
 	public void OnButtonStart() {
 		if (GameUIManager.IsAnimating == true) return;
-		
-		GameData gd = Singleton<GameData>.Instance;
 		
 		SoundManager.PlaySFX("Accept");
 		

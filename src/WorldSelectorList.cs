@@ -30,13 +30,13 @@ public class WorldSelectorList : MonoBehaviour {
         // Count is rebuilt from zero on each rebuild.
         Count = 0;
 
-        int storage = 0;
+        int slotInPage = 0;
         WorldSelectorSet worldSelectorSet = null;
 
         foreach (WorldProperty world in wd.worldProperty)
         {
             // A new page set is created at the start of every group of four.
-            if (storage == 0) {
+            if (slotInPage == 0) {
                 worldSelectorSet = CreateSet();
             }
             GameObject obj = InstantiateAsChild(prefab.gameObject, worldSelectorSet.uiGrid.transform, Vector3.zero, Quaternion.identity);
@@ -46,18 +46,18 @@ public class WorldSelectorList : MonoBehaviour {
             elem.Set(world);
             selectorList.Add(elem);
 
-            // After the fourth card, e.g. storage 0..3, the page is closed: its grid is
+            // After the fourth card, e.g. slotInPage 0..3, the page is closed: its grid is
             // repositioned and counted.
-            if (storage == 3)
+            if (slotInPage == 3)
             {
-                storage = 0;
+                slotInPage = 0;
                 worldSelectorSet.uiGrid.Reposition();
                 Count++;
             }
-            else storage++;
+            else slotInPage++;
         }
         // A last page of fewer than four cards is closed as well.
-        if (storage > 0)
+        if (slotInPage > 0)
         {
             worldSelectorSet.uiGrid.Reposition();
             Count++;
