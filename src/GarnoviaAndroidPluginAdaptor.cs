@@ -14,7 +14,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     private const string classPackage = "com.garnovia.androidplugin.GarnoviaActivity";
 
     private AndroidJavaObject currentActivity;
-    private AndroidJavaObject activity;
+    private AndroidJavaObject pluginClass;
 
     public static GarnoviaAndroidPluginAdaptor instance;
 
@@ -33,7 +33,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
         Debug.Log("TimeCheatingPluginAdaptor calling Start()");
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        activity = new AndroidJavaClass(classPackage);
+        pluginClass = new AndroidJavaClass(classPackage);
 
     }
     /// <summary>
@@ -47,10 +47,10 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
         automaticTimeSettingCallbackDelegate = _callback;
         Debug.Log("CheckAutomaticTimeSetting() called");
 
-        activity = new AndroidJavaClass(classPackage);
+        pluginClass = new AndroidJavaClass(classPackage);
         // Passes this GameObject's name so the plugin can answer through the methods in the
         // callback region below. Renaming the object breaks the answer.
-        activity.CallStatic("IsAutomaticTimeSetting", GetContext(), this.name);
+        pluginClass.CallStatic("IsAutomaticTimeSetting", GetContext(), this.name);
     }
     /// <summary>
     /// 콜백으로 설정 변경 확인
@@ -61,8 +61,8 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
         // to it.
         timeSettingChangedCallbackDelegate = _callback;
         Debug.Log("StartCheckTimeSettingChanged() called");
-        activity = new AndroidJavaClass(classPackage);
-        activity.CallStatic("SetTimeSettingChangesCallback", GetContext(), this.name);
+        pluginClass = new AndroidJavaClass(classPackage);
+        pluginClass.CallStatic("SetTimeSettingChangesCallback", GetContext(), this.name);
     }
     /// <summary>
     /// 콜백으로 설정 변경 확인 해제
@@ -70,8 +70,8 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     public void StopCheckTimeSettingChanged()
     {
         Debug.Log("StopCheckTimeSettingChanged() called");
-        activity = new AndroidJavaClass(classPackage);
-        activity.CallStatic("RemoveTimeSettingChangesCallback", GetContext(), this.name);
+        pluginClass = new AndroidJavaClass(classPackage);
+        pluginClass.CallStatic("RemoveTimeSettingChangesCallback", GetContext(), this.name);
     }
     /// <summary>
     /// 푸쉬알림 예약
@@ -83,9 +83,9 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     public void SetPendingNotificationBySeconds(int _requestCode, int _seconds, string _title, string _text, bool _isRetention)
     {
         Debug.Log("SetPendingNotificationBySeconds() called");
-        activity = new AndroidJavaClass(classPackage);
+        pluginClass = new AndroidJavaClass(classPackage);
         // The Java method takes the retention flag as an int: 1 for true, 0 for false.
-        activity.CallStatic("SetPendingNotificationBySeconds", GetContext(), _requestCode, _seconds, _title, _text, _isRetention == true ? 1 : 0);
+        pluginClass.CallStatic("SetPendingNotificationBySeconds", GetContext(), _requestCode, _seconds, _title, _text, _isRetention == true ? 1 : 0);
     }
     /// <summary>
     /// 같은 requestcode로 알림이 등록되어있으면 취소함
@@ -94,8 +94,8 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     public void ClearPendingNotification(int _requestCode)
     {
         Debug.Log("ClearPendingNotification() called");
-        activity = new AndroidJavaClass(classPackage);
-        activity.CallStatic("ClearPendingNotification", GetContext(), _requestCode);
+        pluginClass = new AndroidJavaClass(classPackage);
+        pluginClass.CallStatic("ClearPendingNotification", GetContext(), _requestCode);
     }
 
 
@@ -133,17 +133,12 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     }
 
     /// <summary>
-    /// Fetches the current Activity on every call. The local variable hides the field of the same
-    /// name.
+    /// Fetches the current Activity on every call.
     /// </summary>
     public AndroidJavaObject GetContext()
     {
-        AndroidJavaObject activity = null;
-
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-
-        return activity;
+        return jc.GetStatic<AndroidJavaObject>("currentActivity");
     }
     #endregion
 }

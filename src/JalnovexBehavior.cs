@@ -71,18 +71,15 @@ public class JalnovexBehavior : MonoBehaviour {
 	}
 	// Set transform.position.x
 	public void SetX(Transform transform, float x) {
-		Vector3 _v3 = new Vector3(x, transform.position.y, transform.position.z);
-		transform.position = _v3;
+		transform.position = new Vector3(x, transform.position.y, transform.position.z);
 	}
 	// Set transform.position.y
 	public void SetY(Transform transform, float y) {
-		Vector3 _v3 = new Vector3(transform.position.x, y, transform.position.z);
-		transform.position = _v3;
+		transform.position = new Vector3(transform.position.x, y, transform.position.z);
 	}
 	// Set transform.position.z
 	public void SetZ(Transform transform, float z) {
-		Vector3 _v3 = new Vector3(transform.position.x, transform.position.y, z);
-		transform.position = _v3;
+		transform.position = new Vector3(transform.position.x, transform.position.y, z);
 	}
 	// Overload of GameObject.Instantiate for child generate.
 	public void InstantiateAsChild(GameObject instant, GameObject parent) {

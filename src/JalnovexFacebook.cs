@@ -225,13 +225,12 @@ public class JalnovexFacebook : MonoBehaviour
         postFeed = feed;
 
         // Opens the SDK feed dialog. FeedAPI instead posts directly through the Graph API.
-        string facebookURL = postFeed.url;
         FB.Feed(
             linkCaption: postFeed.caption,
             linkName: postFeed.header,
             linkDescription: postFeed.description,            
             picture: postFeed.picture,
-            link: facebookURL,                        
+            link: postFeed.url,                        
             callback: FeedCallback);
     }
 

@@ -15,7 +15,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
             if (Singleton<T>._instance == null)
             {
                 Debug.LogError("An instance of " + typeof(T) + " is not to be instance object.");
-                return (T)((UnityEngine.Object)null);
+                return null;
             }
             return Singleton<T>._instance;
         }
