@@ -158,10 +158,10 @@ public class GameManager : MonoBehaviour
 		Singleton<GameData>.Instance.Save();
 	}
 	
-	public void PayResurrection(int num = 1)
+	public void PayResurrection(int price = 1)
 	{
-		AchievementManager.Instance.UpdateBuy(num);
-		Singleton<GameData>.Instance.playerData.Coins -= num;
+		AchievementManager.Instance.UpdateBuy(price);
+		Singleton<GameData>.Instance.playerData.Coins -= price;
 		Singleton<GameData>.Instance.Save();
 	}
 	

@@ -305,18 +305,18 @@ public class JalnovexFacebook : MonoBehaviour
         feedAPICallback = callback;
         postFeed = feed;
 
-        WWWForm wwwFrom = new WWWForm();
-        wwwFrom.AddField("link", postFeed.url);
-        wwwFrom.AddField("name", postFeed.header);
-        wwwFrom.AddField("caption", postFeed.caption);
-        wwwFrom.AddField("description", postFeed.description);
-        wwwFrom.AddField("picture", postFeed.picture);
+        WWWForm wwwForm = new WWWForm();
+        wwwForm.AddField("link", postFeed.url);
+        wwwForm.AddField("name", postFeed.header);
+        wwwForm.AddField("caption", postFeed.caption);
+        wwwForm.AddField("description", postFeed.description);
+        wwwForm.AddField("picture", postFeed.picture);
         // The actions value is a JSON-style array literal built from the feed argument's picture,
         // which equals postFeed.picture here.
-        wwwFrom.AddField("actions", "[{'name':'picture','link':'" + feed.picture + "'}]");
+        wwwForm.AddField("actions", "[{'name':'picture','link':'" + feed.picture + "'}]");
         // Posting to /me/feed needs a logged-in session, normally holding the permission requested
         // by Login.
-        FB.API("/me/feed", HttpMethod.POST, FeedAPICallback, wwwFrom);
+        FB.API("/me/feed", HttpMethod.POST, FeedAPICallback, wwwForm);
     }
 
     private void FeedAPICallback(FBResult result)

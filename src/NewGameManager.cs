@@ -301,13 +301,13 @@ public class NewGameManager : Singleton<NewGameManager> {
     }
 
     /// <summary>
-    /// Deducts num coins and saves at once, so the spend is stored before the revive plays out.
+    /// Deducts the price from the coins and saves at once, so the spend is stored before the revive plays out.
     /// </summary>
-    public void PayResurrection (int num = 1) {
+    public void PayResurrection (int price = 1) {
         
-        AchievementManager.Instance.UpdateBuy(num);
+        AchievementManager.Instance.UpdateBuy(price);
 
-		Singleton<GameData>.Instance.playerData.Coins -= num;
+		Singleton<GameData>.Instance.playerData.Coins -= price;
         
 		Singleton<GameData>.Instance.Save();
 	}
